@@ -1,0 +1,40 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace mdfe3 {
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.portalfiscal.inf.br/mdfe")]
+    [System.Xml.Serialization.XmlRootAttribute("retMDFeConsultaDFe", Namespace="http://www.portalfiscal.inf.br/mdfe", IsNullable=false)]
+    public class TRetMDFeConsultaDFe : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        public TAmb tpAmb;
+        
+        public string verAplic;
+        
+        public string cStat;
+        
+        public string xMotivo;
+        
+        public TMDFeDFe MDFeDFe;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string versao;
+        
+        [field:NonSerializedAttribute()]
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace notaNFE {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.ComponentModel;
+    using System.CodeDom.Compiler;
+    
+    
+    [Serializable()]
+    [DebuggerStepThrough()]
+    [DesignerCategory("code")]
+    [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
+    [XmlTypeAttribute(Namespace="http://www.portalfiscal.inf.br/nfe")]
+    public class TRetEvento : INotifyPropertyChanged {
+        
+        public TRetEventoInfEvento infEvento;
+        
+        [XmlElementAttribute(Namespace="http://www.w3.org/2000/09/xmldsig#")]
+        public SignatureType Signature;
+        
+        [XmlAttributeAttribute()]
+        public TVerEvento versao;
+        
+        public event PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace MonitorPrintMob
+{
+    public partial class App : Application
+    {
+    }
+}

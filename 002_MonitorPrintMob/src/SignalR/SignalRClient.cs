@@ -1,0 +1,125 @@
+using MonitorPrintMob.Models;
+using Microsoft.AspNet.SignalR.Client;
+using Microsoft.AspNet.SignalR.Client.Transports;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace MonitorPrintMob.SignalR
+{
+    public class SignalRClient
+    {
+        HubConnection hubConnection;
+        IHubProxy hubProxy;
+
+        private string url;
+        private TextBoxWriter traceWriter;
+        public MainWindow mainWindow { get; set; }
+
+        public SignalRClient(string url, TextBoxWriter traceWriter)
+        {
+            this.traceWriter = traceWriter;
+            this.url = url;
+        }
+
+        public void Run()
+        {
+
+
+            hubConnection = new HubConnection(url);
+            hubConnection.TraceWriter = traceWriter;
+            hubConnection.TraceLevel = TraceLevels.All;
+            hubConnection.Received += hubConnection_Received;
+            hubProxy = hubConnection.CreateHubProxy(Properties.Settings.Default.hubName);
+            hubConnection.Start().ContinueWith(task => { });
+        }
+
+        void hubConnection_Received(string obj)
+        {
+            mainWindow.Dispatcher.Invoke(LogRecebida);
+            dynamic a = JsonConvert.DeserializeObject(obj);
+            JArray b = a["A"];
+
+            Imprimir(b[0].ToString());
+        }
+        private void ImprimirSegundaVia(string texto)
+        {
+            try
+            {
+                Random rnd = new Random();
+                Int32 randomTime = rnd.Next(100, 500);
+                System.Threading.Thread.Sleep(randomTime);
+                List<ImprimirTextoDado> lista = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(texto);
+                foreach (var item in lista)
+                {
+                    item.texto = "*** SEGUNDA VIA ***\n\n" + item.texto;
+                    var actualdirectory = Directory.GetCurrentDirectory();
+                    if (File.Exists(actualdirectory + @"\impSegundaVia.txt"))
+                    {
+                        String textoCaminho = File.ReadAllText(actualdirectory + @"\impSegundaVia.txt");
+                        item.impNaoFiscais.CaminhoImpressora = textoCaminho;
+                    }
+
+                    if (item.cozinha)
+                    {
+                        Util.ImprimirTextoCozinha(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonteCozinha, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
+                    } else
+                    {
+                        Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
+                    }
+                    
+                }
+
+            }
+            catch (Exception)
+            {
+                mainWindow.Dispatcher.Invoke(LogErro);
+                System.Threading.Thread.Sleep(200);
+                ImprimirSegundaVia(texto);
+            }
+
+        }
+        private void Imprimir(string texto)
+        {
+            try
+            {
+                Random rnd = new Random();
+                Int32 randomTime = rnd.Next(100, 500);
+                System.Threading.Thread.Sleep(randomTime);
+                List<ImprimirTextoDado> lista = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(texto);
+                foreach (var item in lista)
+                {
+                    if (item.cozinha)
+                    {
+                        Util.ImprimirTextoCozinha(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonteCozinha, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
+                    }
+                    else
+                    {
+                        Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
+                    }
+                    
+                }
+
+            }
+            catch (Exception)
+            {
+                mainWindow.Dispatcher.Invoke(LogErro);
+                System.Threading.Thread.Sleep(200);
+                Imprimir(texto);
+            }
+
+        }
+
+
+        public void LogErro()
+        {
+            mainWindow.listBox.Items.Add(DateTime.Now.ToString("dd/MM/yy HH:mm") + " DIFICULDADE AO IMPRIMIR.TENTANDO NOVAMENTE...");
+        }
+        public void LogRecebida()
+        {
+            mainWindow.listBox.Items.Add(DateTime.Now.ToString("dd/MM/yy HH:mm") + " IMPRESSÃO RECEBIDA!");
+        }
+    }
+}
