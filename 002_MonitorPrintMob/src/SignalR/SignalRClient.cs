@@ -43,6 +43,15 @@ namespace MonitorPrintMob.SignalR
             JArray b = a["A"];
 
             Imprimir(b[0].ToString());
+            // Segunda via como no monitor da pasta: o primeiro item diz se é da cozinha
+            foreach (var item in JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(b[0].ToString()))
+            {
+                if (item.cozinha ? Properties.Settings.Default.segundaViaCozinha : Properties.Settings.Default.segundaVia)
+                {
+                    ImprimirSegundaVia(b[0].ToString());
+                }
+                break;
+            }
         }
         private void ImprimirSegundaVia(string texto)
         {
