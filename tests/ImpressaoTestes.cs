@@ -74,6 +74,8 @@ namespace Testes
             byte[] png = QRCodeUtil.GetQRCode("Consulta NFC-e: ação é válida");
 
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, png.Take(4).ToArray());
+            // Um pixel por módulo: ampliado para o leitor
+            string arquivo = Path.Combine(Impressoras.NovaPasta(), "qrcode.png");
             using (Bitmap original = new Bitmap(new MemoryStream(png)))
             using (Bitmap ampliada = new Bitmap(original.Width * 4, original.Height * 4))
             {
@@ -82,8 +84,9 @@ namespace Testes
                     g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
                     g.DrawImage(original, 0, 0, ampliada.Width, ampliada.Height);
                 }
-                Assert.Equal("Consulta NFC-e: ação é válida", Impressoras.Decodificar(ampliada));
+                ampliada.Save(arquivo);
             }
+            Assert.Equal(new[] { "Consulta NFC-e: ação é válida" }, Impressoras.Codigos(arquivo, true));
         }
     }
 }

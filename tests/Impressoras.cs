@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
-using ZXing;
 
 namespace Testes
 {
@@ -62,23 +60,24 @@ namespace Testes
             return Rodar("pdftotext", "-layout \"" + pdf + "\" -");
         }
 
-        public static string QRCodeDaPagina(string pdf)
+        /// <summary>
+        /// Textos dos códigos (QR code, Code 128) da primeira página, lidos sem o texto por cima: o
+        /// Mono imprime o texto numa escala maior que as imagens, e ele cobre os códigos.
+        /// </summary>
+        public static string[] CodigosDaPagina(string pdf)
         {
-            string prefixo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Rodar("pdftoppm", "-r 150 -png -f 1 -l 1 \"" + pdf + "\" \"" + prefixo + "\"");
-            string png = Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(prefixo) + "*.png").Single();
-            using (Bitmap imagem = new Bitmap(png))
-            {
-                return Decodificar(imagem);
-            }
+            string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            Rodar("gs", "-q -sDEVICE=pnggray -r300 -dFILTERTEXT -dFirstPage=1 -dLastPage=1 -o \"" + png + "\" \"" + pdf + "\"");
+            return Codigos(png);
         }
 
-        public static string Decodificar(Bitmap imagem)
+        /// <summary>
+        /// Textos dos códigos de barras de uma imagem, em ordem. Com bytes, o zbar entrega os bytes
+        /// como estão, sem adivinhar o conjunto de caracteres.
+        /// </summary>
+        public static string[] Codigos(string png, bool bytes = false)
         {
-            BarcodeReader leitor = new BarcodeReader();
-            leitor.Options.TryHarder = true;
-            Result r = leitor.Decode(imagem);
-            return r == null ? null : r.Text;
+            return Rodar("zbarimg", "--quiet --raw " + (bytes ? "-Sbinary " : "") + "\"" + png + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).OrderBy(t => t).ToArray();
         }
 
         /// <summary>Quantos trabalhos a fila já concluiu.</summary>
@@ -89,7 +88,7 @@ namespace Testes
 
         public static string Rodar(string programa, string argumentos)
         {
-            ProcessStartInfo psi = new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardOutput = true };
+            ProcessStartInfo psi = new ProcessStartInfo(programa, argumentos) { UseShellExecute = false, RedirectStandardOutput = true, StandardOutputEncoding = System.Text.Encoding.UTF8 };
             using (Process p = Process.Start(psi))
             {
                 string saida = p.StandardOutput.ReadToEnd();

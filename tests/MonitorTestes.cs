@@ -54,7 +54,7 @@ namespace Testes
             Assert.Contains("MESA 12", texto);
             Assert.Contains("X-BURGUER 2 x 15,00", texto);
             Assert.Contains("TOTAL 30,00", texto);
-            Assert.Equal("https://exemplo.com.br/nfce?p=123", Impressoras.QRCodeDaPagina(pdf));
+            Assert.Equal(new[] { "https://exemplo.com.br/nfce?p=123" }, Impressoras.CodigosDaPagina(pdf));
         }
 
         [Fact]

@@ -546,7 +546,7 @@ namespace TesteDll
                     ImprimirTexto2(LINHA, e);
 
 
-                    foreach (ProdutosNFeCAB pd in produtos)
+                    foreach (ProdutosNFeCAB pd in prods)
                     {
 
                         decimal u = Convert.ToDecimal(pd.Quantidade);
@@ -567,9 +567,9 @@ namespace TesteDll
 
                 if (!ImprimirTexto2(LINHA, e))
                     return false;
-                // Sums the quant field of every product passed in, not the Quantidade text printed
-                // per item.
-                decimal TotalGeral = produtos.Sum(it => it.quant);
+                // Sums the quant field of this note's products, not the Quantidade text printed per
+                // item.
+                decimal TotalGeral = prods.Sum(it => it.quant);
                 if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", ((decimal)TotalGeral).ToString()), e))
                     return false;
 
@@ -849,7 +849,7 @@ namespace TesteDll
                     string tt = "Código Descrição  Qtde Und. Vl.Unit Total";
                     ImprimirTexto2(tt, e);
                     ImprimirTexto2(LINHA, e);
-                    foreach (ProdutosNFeCAB pd in produtos)
+                    foreach (ProdutosNFeCAB pd in prods)
                     {
                         decimal u = Convert.ToDecimal(pd.Quantidade);
                         string item = Convert.ToInt32(pd.item).ToString("000");
@@ -868,7 +868,7 @@ namespace TesteDll
 
                 if (!ImprimirTexto2(LINHA, e))
                     return false;
-                decimal TotalGeral = produtos.Sum(it => it.quant);
+                decimal TotalGeral = prods.Sum(it => it.quant);
                 if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", ((decimal)TotalGeral).ToString()), e))
                     return false;
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing;
 using System.Linq;
-using WelreVo.ModelDANFE;
+using SiNetWeb.ModelDANFE;
 using System.Drawing.Imaging;
 using MessagingToolkit.QRCode.Codec;
 
@@ -188,9 +188,9 @@ namespace TesteDll.Print
 
                         if (yPosicao > alturaPagina) return false;
                         // Drawing happens only on the first page (skip count zero) or once the
-                        // running index has passed the lines already printed on earlier pages; the
+                        // running index has reached the lines not yet printed on earlier pages; the
                         // index grows either way so every pass walks the same sequence.
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(i * tamanhoLinha2, tamanhoLinha2), fonteImpressao1,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -204,7 +204,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(total * tamanhoLinha2, menor), fonteImpressao1,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -218,7 +218,7 @@ namespace TesteDll.Print
                     yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                     if (yPosicao > alturaPagina) return false;
-                    if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(item, fonteImpressao1,
                                                      mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -251,7 +251,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(i * tamanhoLinha3, tamanhoLinha3), fonteImpressao3,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -265,7 +265,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(total * tamanhoLinha3, menor), fonteImpressao3,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -279,7 +279,7 @@ namespace TesteDll.Print
                     yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                     if (yPosicao > alturaPagina) return false;
-                    if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(item, fonteImpressao3,
                                                      mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -313,7 +313,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(i * tamanhoLinha4, tamanhoLinha4), fonteImpressao2,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -327,7 +327,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(total * tamanhoLinha4, menor), fonteImpressao2,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -341,7 +341,7 @@ namespace TesteDll.Print
                     yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                     if (yPosicao > alturaPagina) return false;
-                    if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(item, fonteImpressao4,
                                                      mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -375,7 +375,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(i * tamanhoLinha, tamanhoLinha), fonteImpressao2,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -389,7 +389,7 @@ namespace TesteDll.Print
                         yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                         if (yPosicao > alturaPagina) return false;
-                        if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(item.Substring(total * tamanhoLinha, menor), fonteImpressao2,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -403,7 +403,7 @@ namespace TesteDll.Print
                     yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
 
                     if (yPosicao > alturaPagina) return false;
-                    if (contadorMudaPagina == 0 || contadorGeral > contadorMudaPagina)
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(item, fonteImpressao2,
                                                      mCaneta, margemEsquerda, yPosicao, new StringFormat());
@@ -428,12 +428,13 @@ namespace TesteDll.Print
             // requests another page and the whole receipt is laid out again from the top.
             if (!ImprimirNFCe(e))
             {
-                // The lines drawn on this page become the skip count for the next pass: lines
-                // whose running index is not above it are counted but not drawn, so each page
-                // resumes where the last one stopped.
-                contadorMudaPagina = contador;
+                // The lines placed so far, on this and earlier pages, become the skip count for the
+                // next pass: lines whose running index is below it are counted but not drawn, so
+                // each page resumes with the line that did not fit.
+                contadorMudaPagina = contadorGeral;
                 contador = 0;
                 contadorGeral = 0;
+                yPosicao = 0;
                 e.HasMorePages = true;
                 return;
             }
@@ -462,8 +463,6 @@ namespace TesteDll.Print
             }
             foreach (var cab in this.cabecalhos)
             {
-                // This filtered list is never used below; the item loop and the quantity sum go
-                // through all products, not just those of this header.
                 List<ProdutosNFeCAB> produtosNota = new List<ProdutosNFeCAB>();
                 foreach (var transf in this.produtos)
                 {
@@ -510,7 +509,7 @@ namespace TesteDll.Print
                     ImprimirTexto2(titulo, e);
                     ImprimirTexto2(lhn, e);
 
-                    foreach (var prod in this.produtos)
+                    foreach (var prod in produtosNota)
                     {
                         string quantVal = "";
                         decimal intQuant = Convert.ToDecimal(prod.Quantidade);
@@ -530,7 +529,7 @@ namespace TesteDll.Print
 
                 if (!ImprimirTexto2(lhn, e)) return false;
 
-                decimal quantit = (decimal)this.produtos.Sum(it => it.quant);
+                decimal quantit = (decimal)produtosNota.Sum(it => it.quant);
 
                 if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS",quantit.ToString()), e)) return false;
                 if (!ImprimirTexto2(TextoEsquerdaDireita("TOTAL DOS PRODUTOS",cab.totProd.ToString("c2")), e)) return false;
