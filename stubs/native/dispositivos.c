@@ -1,12 +1,14 @@
 /*
- * Stand-in das DLLs nativas dos dispositivos (DarumaFrameWork.dll, MEGENCOM32.dll): uma só
+ * Stand-in das DLLs nativas dos dispositivos (DarumaFrameWork.dll, MEGENCOM32.dll, LePeso.dll): uma só
  * biblioteca, copiada pelo build com o nome que o Mono procura para cada DLL (libNOME.so).
  * Só as funções que o TesteDll importa, com as assinaturas que ele declara. Em vez do
  * dispositivo, cada uma grava o que recebe num arquivo do diretório atual:
  *   DarumaFrameWork.txt  texto enviado à impressora DUAL
  *   <porta>.txt          bytes escritos na impressora Diebold (MEGENCOM32)
+ *   LePeso.txt           peso que a balança Urano devolve (lido, não escrito)
  */
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 
 static int gravar(const char *arquivo, const char *dados, int tamanho)
@@ -86,4 +88,50 @@ int MEGENCOM32_EscrevernoDispositivo(const char *porta, const char *texto, int t
 int MEGENCOM32_FecharDispositivo(const char *porta)
 {
     return 0;
+}
+
+/* LePeso.dll (balança Urano): o peso lido é o conteúdo de LePeso.txt no diretório atual, que a
+ * execução pode mudar a qualquer momento ("0,000" sem o arquivo); as outras chamadas ficam
+ * anotadas em LePeso-chamadas.txt. O .NET libera a string devolvida, por isso ela é alocada. */
+
+static void anotar(const char *arquivo, const char *formato, const char *texto, int numero)
+{
+    char linha[512];
+    int n = snprintf(linha, sizeof linha, formato, texto, numero);
+    gravar(arquivo, linha, n);
+}
+
+char *_LePeso(void)
+{
+    char peso[64] = "0,000";
+    FILE *f = fopen("LePeso.txt", "rb");
+    if (f != NULL)
+    {
+        size_t n = fread(peso, 1, sizeof peso - 1, f);
+        peso[n] = '\0';
+        fclose(f);
+    }
+    return strdup(peso);
+}
+
+int _AbrePortaSerial(const char *porta)
+{
+    anotar("LePeso-chamadas.txt", "AbrePortaSerial %s%.0d\n", porta, 0);
+    return 1;
+}
+
+int _FechaPortaSerial(void)
+{
+    anotar("LePeso-chamadas.txt", "FechaPortaSerial%s%.0d\n", "", 0);
+    return 1;
+}
+
+void _AlteraModeloBalanca(int modelo)
+{
+    anotar("LePeso-chamadas.txt", "AlteraModeloBalanca%s %d\n", "", modelo);
+}
+
+void _AlteraModoOperacao(int operacao)
+{
+    anotar("LePeso-chamadas.txt", "AlteraModoOperacao%s %d\n", "", operacao);
 }

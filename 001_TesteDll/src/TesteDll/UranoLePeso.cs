@@ -24,5 +24,12 @@ namespace TesteDll
         //função para altera o modo de operação como parametro recebe 1(Poling) 2(Contínuo)
         [DllImport("LePeso.dll")]
         public extern static void _AlteraModoOperacao(Int32 operacao);
+
+        //A DLL devolve o texto na página de código do sistema: os mesmos bytes lidos como UTF-8
+        public static String ConverteUTF8(String texto)
+        {
+            byte[] bytes = System.Text.Encoding.Default.GetBytes(texto);
+            return System.Text.Encoding.UTF8.GetString(bytes);
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace TesteDll.Balanca
         public BalancaForm()
         {
             InitializeComponent();
-           
+            timer1.Start();
         }
         /// <summary>
         /// Each tick reads the scale through UranoLePeso and converts the reply. Ticks come every
@@ -24,6 +24,7 @@ namespace TesteDll.Balanca
             
             string pData = UranoLePeso._LePeso();
             string resposta = UranoLePeso.ConverteUTF8(pData).ToString();
+            label1.Text = resposta;
         }
         protected override void Dispose(bool disposing)
         {
