@@ -65,9 +65,9 @@ namespace Testes
                     int ticks = 0;
                     Mostrar(form, f =>
                     {
-                        if (++ticks == 10)
+                        if (++ticks % 10 == 0)
                         {
-                            Process.Start("xdotool", "search --name Urano windowfocus key Escape");
+                            Process.Start("xdotool", "search --onlyvisible --name Urano windowfocus --sync key Escape");
                         }
                     });
                     Assert.Equal("", form.resposta);

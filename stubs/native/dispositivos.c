@@ -1,15 +1,21 @@
 /*
- * Stand-in das DLLs nativas dos dispositivos (DarumaFrameWork.dll, MEGENCOM32.dll, LePeso.dll): uma só
- * biblioteca, copiada pelo build com o nome que o Mono procura para cada DLL (libNOME.so).
- * Só as funções que o TesteDll importa, com as assinaturas que ele declara. Em vez do
- * dispositivo, cada uma grava o que recebe num arquivo do diretório atual:
+ * Stand-in das DLLs nativas dos dispositivos e das bibliotecas de TEF e de assinatura: uma só
+ * biblioteca, copiada pelo build com o nome que o Mono procura para cada DLL (libNOME.so):
+ * DarumaFrameWork, MEGENCOM32, LePeso, PcScale, dllsat, GERSAT, CliSiTef32I (e CliSitef32I),
+ * sign_bema, Winppla. Só as funções que o TesteDll importa, com as assinaturas que ele declara.
+ * Em vez do dispositivo, cada uma responde de forma simples e grava o que recebe num arquivo
+ * do diretório atual:
  *   DarumaFrameWork.txt  texto enviado à impressora DUAL
  *   <porta>.txt          bytes escritos na impressora Diebold (MEGENCOM32)
  *   LePeso.txt           peso que a balança Urano devolve (lido, não escrito)
+ *   LePeso-chamadas.txt, PcScale.txt, CliSiTef.txt   chamadas recebidas
+ *   Winppla.txt          textos e códigos de barras das etiquetas Argox
  */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
+#include <unistd.h>
 
 static int gravar(const char *arquivo, const char *dados, int tamanho)
 {
@@ -134,4 +140,491 @@ void _AlteraModeloBalanca(int modelo)
 void _AlteraModoOperacao(int operacao)
 {
     anotar("LePeso-chamadas.txt", "AlteraModoOperacao%s %d\n", "", operacao);
+}
+
+/* CliSiTef32I.dll (TEF): uma venda pede um campo (os 4 últimos dígitos do cartão) e termina
+ * aprovada; configuração, início, fim e mensagens do PinPad ficam anotados em CliSiTef.txt.
+ * Retornos: 0 pronto, 10000 continuar, -2 operação interrompida. */
+
+static int passoTef = 0;
+static char valorTef[64];
+
+static void anotarTef(const char *texto, const char *dado)
+{
+    anotar("CliSiTef.txt", "%s\n", texto, 0);
+    (void)dado;
+}
+
+int ConfiguraIntSiTefInterativo(const char *ip, const char *loja, const char *terminal, short resultado)
+{
+    char linha[300];
+    snprintf(linha, sizeof linha, "Configura %s %s %s", ip, loja, terminal);
+    anotarTef(linha, NULL);
+    return (ip[0] && loja[0] && terminal[0]) ? 0 : 1;
+}
+
+int ConfiguraIntSiTefInterativoEx(const char *ip, const char *loja, const char *terminal, short resultado, const char *adicionais)
+{
+    char linha[400];
+    snprintf(linha, sizeof linha, "Configura %s %s %s %s", ip, loja, terminal, adicionais);
+    anotarTef(linha, NULL);
+    return (ip[0] && loja[0] && terminal[0]) ? 0 : 1;
+}
+
+int IniciaFuncaoSiTefInterativo(int funcao, const char *valor, const char *cupom, const char *data, const char *hora, const char *operador, const char *restricoes)
+{
+    char linha[400];
+    snprintf(linha, sizeof linha, "Inicia %d %s %s %s %s %s", funcao, valor, cupom, data, hora, operador);
+    anotarTef(linha, NULL);
+    snprintf(valorTef, sizeof valorTef, "%s", valor);
+    passoTef = 0;
+    return 10000;
+}
+
+int ContinuaFuncaoSiTefInterativo(int *comando, int *tipoCampo, short *minimo, short *maximo, char *buffer, int tamanho, int continua)
+{
+    if (continua == -1)
+        return -2;
+    switch (passoTef++)
+    {
+    case 0:
+        /* comando 30: o operador digita um campo de 4 a 4 caracteres */
+        *comando = 30;
+        *tipoCampo = 512;
+        *minimo = 4;
+        *maximo = 4;
+        snprintf(buffer, tamanho, "Digite os 4 ultimos digitos do cartao");
+        return 10000;
+    case 1:
+        /* comando 3: mensagem ao operador com o que foi digitado */
+        *comando = 3;
+        *tipoCampo = 0;
+        *minimo = 0;
+        *maximo = 0;
+        {
+            char digitado[64];
+            snprintf(digitado, sizeof digitado, "%s", buffer);
+            snprintf(buffer, tamanho, "Transacao aprovada: cartao final %s valor %s", digitado, valorTef);
+        }
+        return 10000;
+    default:
+        *comando = 0;
+        buffer[0] = '\0';
+        return 0;
+    }
+}
+
+void FinalizaTransacaoSiTefInterativo(int confirma, const char *cupom, const char *data, const char *hora)
+{
+    char linha[300];
+    snprintf(linha, sizeof linha, "Finaliza %d %s %s %s", confirma, cupom, data, hora);
+    anotarTef(linha, NULL);
+}
+
+int VerificaPresencaPinPad(void)
+{
+    return 1;
+}
+
+void EscreveMensagemPermanentePinPad(const char *mensagem)
+{
+    char linha[300];
+    snprintf(linha, sizeof linha, "PinPad %s", mensagem);
+    anotarTef(linha, NULL);
+}
+
+int AbrePinPad(void)
+{
+    return 0;
+}
+
+int FechaPinPad(void)
+{
+    return 0;
+}
+
+int LeSimNaoPinPad(const char *mensagem)
+{
+    return 1;
+}
+
+int LeCartaoDireto(const char *mensagem, char *trilha1, char *trilha2)
+{
+    strcpy(trilha1, "B4111111111111111^CLIENTE/TESTE^2812101");
+    strcpy(trilha2, "4111111111111111=2812101");
+    return 0;
+}
+
+/* sign_bema.dll (assinatura do PAF): as chaves são textos hexadecimais; o EAD é o MD5 do
+ * arquivo com a chave privada, acrescentado ao fim do arquivo quando iSign é 1. */
+
+#include <openssl/evp.h>
+
+static int md5Hex(const unsigned char *dados, size_t n, const char *chave, char *saida)
+{
+    unsigned char resumo[EVP_MAX_MD_SIZE];
+    unsigned int tam = 0;
+    EVP_MD_CTX *ctx = EVP_MD_CTX_new();
+    EVP_DigestInit_ex(ctx, EVP_md5(), NULL);
+    EVP_DigestUpdate(ctx, dados, n);
+    if (chave != NULL)
+        EVP_DigestUpdate(ctx, chave, strlen(chave));
+    EVP_DigestFinal_ex(ctx, resumo, &tam);
+    EVP_MD_CTX_free(ctx);
+    for (unsigned int i = 0; i < tam; i++)
+        sprintf(saida + 2 * i, "%02X", resumo[i]);
+    return (int)(2 * tam);
+}
+
+static unsigned char *lerArquivo(const char *nome, size_t *n)
+{
+    FILE *f = fopen(nome, "rb");
+    unsigned char *dados;
+    if (f == NULL)
+        return NULL;
+    fseek(f, 0, SEEK_END);
+    *n = (size_t)ftell(f);
+    fseek(f, 0, SEEK_SET);
+    dados = malloc(*n + 1);
+    *n = fread(dados, 1, *n, f);
+    fclose(f);
+    return dados;
+}
+
+static void copiarNoEspaco(char *destino, const char *texto)
+{
+    /* A string de VBByRefStr tem o tamanho que o chamador reservou */
+    size_t espaco = strlen(destino), n = strlen(texto);
+    memcpy(destino, texto, n < espaco ? n : espaco);
+}
+
+static int tipoBiblioteca = 0;
+
+int setLibType(int tipo)
+{
+    tipoBiblioteca = tipo;
+    return 1;
+}
+
+int genkkey(char *chavePublica, char *chavePrivada)
+{
+    char privada[33], publica[33];
+    unsigned char semente[32];
+    snprintf((char *)semente, sizeof semente, "%ld-%d", (long)time(NULL), (int)getpid());
+    md5Hex(semente, strlen((char *)semente), NULL, privada);
+    md5Hex((unsigned char *)privada, 32, NULL, publica);
+    copiarNoEspaco(chavePublica, publica);
+    copiarNoEspaco(chavePrivada, privada);
+    return 1;
+}
+
+int generateEAD(const char *arquivo, const char *chavePublica, const char *chavePrivada, char *ead, int assinar)
+{
+    size_t n;
+    char resumo[33];
+    unsigned char *dados = lerArquivo(arquivo, &n);
+    if (dados == NULL)
+        return 0;
+    md5Hex(dados, n, chavePrivada, resumo);
+    free(dados);
+    copiarNoEspaco(ead, resumo);
+    if (assinar == 1)
+    {
+        char linha[40];
+        int t = snprintf(linha, sizeof linha, "EAD%s\r\n", resumo);
+        gravar(arquivo, linha, t);
+    }
+    return 1;
+}
+
+int validateFile(const char *arquivo, const char *chavePublica, const char *chavePrivada)
+{
+    size_t n;
+    char resumo[33];
+    unsigned char *dados = lerArquivo(arquivo, &n);
+    int valido;
+    /* A última linha é "EAD" + 32 dígitos + CRLF */
+    if (dados == NULL || n < 37 || memcmp(dados + n - 37, "EAD", 3) != 0)
+    {
+        free(dados);
+        return 0;
+    }
+    md5Hex(dados, n - 37, chavePrivada, resumo);
+    valido = memcmp(dados + n - 34, resumo, 32) == 0;
+    free(dados);
+    return valido ? 1 : 0;
+}
+
+int md5FromFile(const char *arquivo, char *md5)
+{
+    size_t n;
+    char resumo[33];
+    unsigned char *dados = lerArquivo(arquivo, &n);
+    if (dados == NULL)
+        return 0;
+    md5Hex(dados, n, NULL, resumo);
+    free(dados);
+    copiarNoEspaco(md5, resumo);
+    return 1;
+}
+
+/* PcScale.dll (balança Filizola): peso fixo de 1,250 kg; o preço é o último enviado; as
+ * chamadas ficam anotadas em PcScale.txt. Campos: 0 peso, 1 preço, 2 total. */
+
+static double precoFilizola = 0;
+
+int ConfiguraBalanca(int balanca, long long janela)
+{
+    anotar("PcScale.txt", "ConfiguraBalanca%s %d\n", "", balanca);
+    return 1;
+}
+
+int InicializaLeitura(int balanca)
+{
+    anotar("PcScale.txt", "InicializaLeitura%s %d\n", "", balanca);
+    return 1;
+}
+
+double ObtemInformacao(int balanca, int campo)
+{
+    anotar("PcScale.txt", "ObtemInformacao%s %d\n", "", campo);
+    return campo == 0 ? 1.25 : campo == 1 ? precoFilizola : campo == 2 ? 1.25 * precoFilizola : 0;
+}
+
+int FinalizaLeitura(int balanca)
+{
+    anotar("PcScale.txt", "FinalizaLeitura%s %d\n", "", balanca);
+    return 1;
+}
+
+int EnviaPrecoCS(int balanca, double preco)
+{
+    precoFilizola = preco;
+    anotar("PcScale.txt", "EnviaPrecoCS%s %d\n", "", (int)(preco * 100 + 0.5));
+    return 1;
+}
+
+int ExibeMsgErro(long long janela)
+{
+    anotar("PcScale.txt", "ExibeMsgErro%s%.0d\n", "", 0);
+    return 1;
+}
+
+/* dllsat.dll e GERSAT.dll (SAT): cada função devolve "sessão|código|mensagem||" num texto da
+ * biblioteca, que a chamada seguinte reaproveita; a venda e o cancelamento devolvem também o que
+ * receberam. */
+
+static char respostaSat[4096];
+
+static char *responderSat(int sessao, const char *codigo, const char *mensagem, const char *dados)
+{
+    snprintf(respostaSat, sizeof respostaSat, "%d|%s|%s||%s", sessao, codigo, mensagem, dados);
+    return respostaSat;
+}
+
+char *AtivarSAT(int sessao, int subComando, const char *codigo, const char *cnpj, int uf)
+{
+    return responderSat(sessao, "04000", "Ativado corretamente", cnpj);
+}
+
+char *ComunicarCertificadoICPBRASIL(int sessao, const char *codigo, const char *certificado)
+{
+    return responderSat(sessao, "05000", "Certificado transmitido com sucesso", "");
+}
+
+char *EnviarDadosVenda(int sessao, const char *codigo, const char *dadosVenda)
+{
+    return responderSat(sessao, "06000", "Emitido com sucesso", dadosVenda);
+}
+
+char *CancelarUltimaVenda(int sessao, const char *codigo, const char *chave, const char *dadosCancelamento)
+{
+    return responderSat(sessao, "07000", "Cupom cancelado com sucesso", chave);
+}
+
+char *ConsultarSAT(int sessao)
+{
+    return responderSat(sessao, "08000", "SAT em operacao", "");
+}
+
+char *TesteFimAFim(int sessao, const char *codigo, const char *dadosVenda)
+{
+    return responderSat(sessao, "09000", "Emitido com sucesso em modo de teste", dadosVenda);
+}
+
+char *ConsultarStatusOperacional(int sessao, const char *codigo)
+{
+    return responderSat(sessao, "10000", "Resposta com sucesso", "");
+}
+
+char *ConsultarNumeroSessao(int sessao, const char *codigo, int sessaoConsultada)
+{
+    char consultada[16];
+    snprintf(consultada, sizeof consultada, "%d", sessaoConsultada);
+    return responderSat(sessao, "11000", "Sessao consultada", consultada);
+}
+
+char *ConfigurarInterfaceDeRede(int sessao, const char *codigo, const char *dadosConfiguracao)
+{
+    return responderSat(sessao, "12000", "Rede configurada com sucesso", "");
+}
+
+char *AssociarAssinatura(int sessao, const char *codigo, const char *cnpj, const char *assinatura)
+{
+    return responderSat(sessao, "13000", "Assinatura do AC registrada", cnpj);
+}
+
+char *ExtrairLogs(int sessao, const char *codigo)
+{
+    return responderSat(sessao, "15000", "Transferencia completa", "");
+}
+
+char *BloquearSAT(int sessao, const char *codigo)
+{
+    return responderSat(sessao, "16000", "Equipamento SAT bloqueado com sucesso", "");
+}
+
+char *DesbloquearSAT(int sessao, const char *codigo)
+{
+    return responderSat(sessao, "17000", "Equipamento SAT desbloqueado com sucesso", "");
+}
+
+char *TrocarCodigoDeAtivacao(int sessao, const char *codigo, int opcao, const char *novoCodigo, const char *confirmacao)
+{
+    if (strcmp(novoCodigo, confirmacao) != 0)
+        return responderSat(sessao, "18002", "Codigo de ativacao e confirmacao diferentes", "");
+    return responderSat(sessao, "18000", "Codigo de ativacao alterado com sucesso", "");
+}
+
+char *AtualizarSoftwareSAT(int sessao, const char *codigo)
+{
+    return responderSat(sessao, "14000", "Software atualizado com sucesso", "");
+}
+
+char *VersaoDllGerSAT(void)
+{
+    snprintf(respostaSat, sizeof respostaSat, "stand-in 1.0");
+    return respostaSat;
+}
+
+/* Winppla.dll (impressora de etiquetas Argox): uma impressora USB; o que se manda imprimir fica
+ * em Winppla.txt, uma linha por chamada: TEXTO x y tamanho fonte nome dado, BARRAS x y tipo
+ * altura dado, IMPRIMIR cópias, e as de abrir, configurar, limpar e fechar. */
+
+static const char nomeArgox[] = "Argox OS-214 plus";
+static const char caminhoArgox[] = "/dev/usb/lp0";
+
+static void anotarArgox(const char *linha)
+{
+    gravar("Winppla.txt", linha, (int)strlen(linha));
+}
+
+char *A_Get_DLL_Version(int mostrar)
+{
+    return "stand-in 1.0";
+}
+
+int A_GetUSBBufferLen(void)
+{
+    return (int)sizeof nomeArgox;
+}
+
+int A_EnumUSB(char *lista)
+{
+    strcpy(lista, nomeArgox);
+    return 0;
+}
+
+int A_GetUSBDeviceInfo(int porta, char *nome, int *tamNome, char *caminho, int *tamCaminho)
+{
+    if (porta != 1)
+        return 1;
+    *tamNome = (int)strlen(nomeArgox);
+    memcpy(nome, nomeArgox, (size_t)*tamNome);
+    *tamCaminho = (int)strlen(caminhoArgox);
+    memcpy(caminho, caminhoArgox, (size_t)*tamCaminho);
+    return 0;
+}
+
+int A_CreatePrn(int selecao, const char *caminho)
+{
+    char linha[300];
+    snprintf(linha, sizeof linha, "ABRIR %d %s\n", selecao, caminho);
+    anotarArgox(linha);
+    return strcmp(caminho, caminhoArgox) == 0 ? 0 : 1;
+}
+
+int A_CreateUSBPort(int porta)
+{
+    return porta == 1 ? 0 : 1;
+}
+
+int A_WriteData(int imediato, const char *dados, int tamanho)
+{
+    return 0;
+}
+
+int A_ReadData(char *dados, int tamanho, int espera)
+{
+    return 0;
+}
+
+int A_Set_DebugDialog(int ativo)
+{
+    return 0;
+}
+
+int A_Set_Unit(char unidade)
+{
+    char linha[32];
+    snprintf(linha, sizeof linha, "UNIDADE %c\n", unidade);
+    anotarArgox(linha);
+    return 0;
+}
+
+int A_Set_Syssetting(int transferencia, int corte, int comprimento, int zero, int pausa)
+{
+    return 0;
+}
+
+int A_Set_Darkness(int intensidade)
+{
+    char linha[32];
+    snprintf(linha, sizeof linha, "INTENSIDADE %d\n", intensidade);
+    anotarArgox(linha);
+    return 0;
+}
+
+void A_Clear_Memory(void)
+{
+    anotarArgox("LIMPAR\n");
+}
+
+void A_ClosePrn(void)
+{
+    anotarArgox("FECHAR\n");
+}
+
+int A_Prn_Text_TrueType(int x, int y, int tamanho, const char *fonte, int giro, int peso, int italico, int sublinhado, int riscado, const char *nome, const char *dado, int memoria)
+{
+    char linha[600];
+    snprintf(linha, sizeof linha, "TEXTO %d %d %d %s %s %s\n", x, y, tamanho, fonte, nome, dado);
+    anotarArgox(linha);
+    return 0;
+}
+
+int A_Prn_Barcode(int x, int y, int giro, char tipo, int estreita, int larga, int altura, char modo, int numerico, const char *dado)
+{
+    char linha[300];
+    snprintf(linha, sizeof linha, "BARRAS %d %d %c %d %s\n", x, y, tipo, altura, dado);
+    anotarArgox(linha);
+    return 0;
+}
+
+int A_Print_Out(int largura, int altura, int copias, int quantidade)
+{
+    char linha[32];
+    snprintf(linha, sizeof linha, "IMPRIMIR %d\n", copias);
+    anotarArgox(linha);
+    return 0;
 }
