@@ -67,7 +67,8 @@ namespace Testes
                     {
                         if (++ticks % 10 == 0)
                         {
-                            Process.Start("xdotool", "search --onlyvisible --name Urano windowfocus --sync key Escape");
+                            f.Activate();
+                            Process.Start("xdotool", "key Escape").WaitForExit();
                         }
                     });
                     Assert.Equal("", form.resposta);
