@@ -59,21 +59,28 @@ namespace Testes
                     Assert.Equal("", form.resposta);
                     Assert.InRange(tempo.ElapsedMilliseconds, 3000, 10000);
                 }
-                using (BalancaUranoForm form = new BalancaUranoForm(porta))
+                // Sem gerenciador de janelas, o Xvfb às vezes não entrega a tecla à janela: até três
+                // tentativas; se o Escape não fechar o formulário em nenhuma, o tempo esgota.
+                long decorrido = 0;
+                for (int tentativa = 0; tentativa < 3 && (decorrido == 0 || decorrido >= 2500); tentativa++)
                 {
-                    Stopwatch tempo = Stopwatch.StartNew();
-                    int ticks = 0;
-                    Mostrar(form, f =>
+                    using (BalancaUranoForm form = new BalancaUranoForm(porta))
                     {
-                        if (++ticks % 10 == 0)
+                        Stopwatch tempo = Stopwatch.StartNew();
+                        int ticks = 0;
+                        Mostrar(form, f =>
                         {
-                            f.Activate();
-                            Process.Start("xdotool", "key Escape").WaitForExit();
-                        }
-                    });
-                    Assert.Equal("", form.resposta);
-                    Assert.True(tempo.ElapsedMilliseconds < 2500);
+                            if (++ticks % 10 == 0)
+                            {
+                                f.Activate();
+                                Process.Start("xdotool", "mousemove " + (f.Left + 20) + " " + (f.Top + 20) + " key Escape").WaitForExit();
+                            }
+                        });
+                        decorrido = tempo.ElapsedMilliseconds;
+                        Assert.Equal("", form.resposta);
+                    }
                 }
+                Assert.True(decorrido < 2500);
                 balanca.Kill();
             }
         }
