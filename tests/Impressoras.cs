@@ -12,7 +12,7 @@ namespace Testes
     /// </summary>
     public static class Impressoras
     {
-        public static readonly string PastaPdf = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+        public static readonly string PastaPdf = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 
         public static string NovaPasta()
         {
