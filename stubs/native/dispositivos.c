@@ -11,6 +11,7 @@
  *   LePeso-chamadas.txt, PcScale.txt, CliSiTef.txt   chamadas recebidas
  *   Winppla.txt          textos e códigos de barras das etiquetas Argox
  */
+#include <stdarg.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -25,6 +26,18 @@ static int gravar(const char *arquivo, const char *dados, int tamanho)
     fwrite(dados, 1, (size_t)tamanho, f);
     fclose(f);
     return tamanho;
+}
+
+/* Acrescenta ao arquivo uma linha montada como no printf */
+static void anotar(const char *arquivo, const char *formato, ...)
+{
+    char linha[640];
+    va_list args;
+    int n;
+    va_start(args, formato);
+    n = vsnprintf(linha, sizeof linha, formato, args);
+    va_end(args);
+    gravar(arquivo, linha, n < (int)sizeof linha ? n : (int)sizeof linha - 1);
 }
 
 static int gravarPorta(const char *porta, const char *dados, int tamanho)
@@ -100,13 +113,6 @@ int MEGENCOM32_FecharDispositivo(const char *porta)
  * execução pode mudar a qualquer momento ("0,000" sem o arquivo); as outras chamadas ficam
  * anotadas em LePeso-chamadas.txt. O .NET libera a string devolvida, por isso ela é alocada. */
 
-static void anotar(const char *arquivo, const char *formato, const char *texto, int numero)
-{
-    char linha[512];
-    int n = snprintf(linha, sizeof linha, formato, texto, numero);
-    gravar(arquivo, linha, n);
-}
-
 char *_LePeso(void)
 {
     char peso[64] = "0,000";
@@ -122,24 +128,24 @@ char *_LePeso(void)
 
 int _AbrePortaSerial(const char *porta)
 {
-    anotar("LePeso-chamadas.txt", "AbrePortaSerial %s%.0d\n", porta, 0);
+    anotar("LePeso-chamadas.txt", "AbrePortaSerial %s\n", porta);
     return 1;
 }
 
 int _FechaPortaSerial(void)
 {
-    anotar("LePeso-chamadas.txt", "FechaPortaSerial%s%.0d\n", "", 0);
+    anotar("LePeso-chamadas.txt", "FechaPortaSerial\n");
     return 1;
 }
 
 void _AlteraModeloBalanca(int modelo)
 {
-    anotar("LePeso-chamadas.txt", "AlteraModeloBalanca%s %d\n", "", modelo);
+    anotar("LePeso-chamadas.txt", "AlteraModeloBalanca %d\n", modelo);
 }
 
 void _AlteraModoOperacao(int operacao)
 {
-    anotar("LePeso-chamadas.txt", "AlteraModoOperacao%s %d\n", "", operacao);
+    anotar("LePeso-chamadas.txt", "AlteraModoOperacao %d\n", operacao);
 }
 
 /* CliSiTef32I.dll (TEF): uma venda pede um campo (os 4 últimos dígitos do cartão) e termina
@@ -149,33 +155,21 @@ void _AlteraModoOperacao(int operacao)
 static int passoTef = 0;
 static char valorTef[64];
 
-static void anotarTef(const char *texto, const char *dado)
-{
-    anotar("CliSiTef.txt", "%s\n", texto, 0);
-    (void)dado;
-}
-
 int ConfiguraIntSiTefInterativo(const char *ip, const char *loja, const char *terminal, short resultado)
 {
-    char linha[300];
-    snprintf(linha, sizeof linha, "Configura %s %s %s", ip, loja, terminal);
-    anotarTef(linha, NULL);
+    anotar("CliSiTef.txt", "Configura %s %s %s\n", ip, loja, terminal);
     return (ip[0] && loja[0] && terminal[0]) ? 0 : 1;
 }
 
 int ConfiguraIntSiTefInterativoEx(const char *ip, const char *loja, const char *terminal, short resultado, const char *adicionais)
 {
-    char linha[400];
-    snprintf(linha, sizeof linha, "Configura %s %s %s %s", ip, loja, terminal, adicionais);
-    anotarTef(linha, NULL);
+    anotar("CliSiTef.txt", "Configura %s %s %s %s\n", ip, loja, terminal, adicionais);
     return (ip[0] && loja[0] && terminal[0]) ? 0 : 1;
 }
 
 int IniciaFuncaoSiTefInterativo(int funcao, const char *valor, const char *cupom, const char *data, const char *hora, const char *operador, const char *restricoes)
 {
-    char linha[400];
-    snprintf(linha, sizeof linha, "Inicia %d %s %s %s %s %s", funcao, valor, cupom, data, hora, operador);
-    anotarTef(linha, NULL);
+    anotar("CliSiTef.txt", "Inicia %d %s %s %s %s %s\n", funcao, valor, cupom, data, hora, operador);
     snprintf(valorTef, sizeof valorTef, "%s", valor);
     passoTef = 0;
     return 10000;
@@ -216,9 +210,7 @@ int ContinuaFuncaoSiTefInterativo(int *comando, int *tipoCampo, short *minimo, s
 
 void FinalizaTransacaoSiTefInterativo(int confirma, const char *cupom, const char *data, const char *hora)
 {
-    char linha[300];
-    snprintf(linha, sizeof linha, "Finaliza %d %s %s %s", confirma, cupom, data, hora);
-    anotarTef(linha, NULL);
+    anotar("CliSiTef.txt", "Finaliza %d %s %s %s\n", confirma, cupom, data, hora);
 }
 
 int VerificaPresencaPinPad(void)
@@ -228,9 +220,7 @@ int VerificaPresencaPinPad(void)
 
 void EscreveMensagemPermanentePinPad(const char *mensagem)
 {
-    char linha[300];
-    snprintf(linha, sizeof linha, "PinPad %s", mensagem);
-    anotarTef(linha, NULL);
+    anotar("CliSiTef.txt", "PinPad %s\n", mensagem);
 }
 
 int AbrePinPad(void)
@@ -329,11 +319,7 @@ int generateEAD(const char *arquivo, const char *chavePublica, const char *chave
     free(dados);
     copiarNoEspaco(ead, resumo);
     if (assinar == 1)
-    {
-        char linha[40];
-        int t = snprintf(linha, sizeof linha, "EAD%s\r\n", resumo);
-        gravar(arquivo, linha, t);
-    }
+        anotar(arquivo, "EAD%s\r\n", resumo);
     return 1;
 }
 
@@ -375,38 +361,38 @@ static double precoFilizola = 0;
 
 int ConfiguraBalanca(int balanca, long long janela)
 {
-    anotar("PcScale.txt", "ConfiguraBalanca%s %d\n", "", balanca);
+    anotar("PcScale.txt", "ConfiguraBalanca %d\n", balanca);
     return 1;
 }
 
 int InicializaLeitura(int balanca)
 {
-    anotar("PcScale.txt", "InicializaLeitura%s %d\n", "", balanca);
+    anotar("PcScale.txt", "InicializaLeitura %d\n", balanca);
     return 1;
 }
 
 double ObtemInformacao(int balanca, int campo)
 {
-    anotar("PcScale.txt", "ObtemInformacao%s %d\n", "", campo);
+    anotar("PcScale.txt", "ObtemInformacao %d\n", campo);
     return campo == 0 ? 1.25 : campo == 1 ? precoFilizola : campo == 2 ? 1.25 * precoFilizola : 0;
 }
 
 int FinalizaLeitura(int balanca)
 {
-    anotar("PcScale.txt", "FinalizaLeitura%s %d\n", "", balanca);
+    anotar("PcScale.txt", "FinalizaLeitura %d\n", balanca);
     return 1;
 }
 
 int EnviaPrecoCS(int balanca, double preco)
 {
     precoFilizola = preco;
-    anotar("PcScale.txt", "EnviaPrecoCS%s %d\n", "", (int)(preco * 100 + 0.5));
+    anotar("PcScale.txt", "EnviaPrecoCS %d\n", (int)(preco * 100 + 0.5));
     return 1;
 }
 
 int ExibeMsgErro(long long janela)
 {
-    anotar("PcScale.txt", "ExibeMsgErro%s%.0d\n", "", 0);
+    anotar("PcScale.txt", "ExibeMsgErro\n");
     return 1;
 }
 
@@ -514,11 +500,6 @@ char *VersaoDllGerSAT(void)
 static const char nomeArgox[] = "Argox OS-214 plus";
 static const char caminhoArgox[] = "/dev/usb/lp0";
 
-static void anotarArgox(const char *linha)
-{
-    gravar("Winppla.txt", linha, (int)strlen(linha));
-}
-
 char *A_Get_DLL_Version(int mostrar)
 {
     return "stand-in 1.0";
@@ -548,9 +529,7 @@ int A_GetUSBDeviceInfo(int porta, char *nome, int *tamNome, char *caminho, int *
 
 int A_CreatePrn(int selecao, const char *caminho)
 {
-    char linha[300];
-    snprintf(linha, sizeof linha, "ABRIR %d %s\n", selecao, caminho);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "ABRIR %d %s\n", selecao, caminho);
     return strcmp(caminho, caminhoArgox) == 0 ? 0 : 1;
 }
 
@@ -576,9 +555,7 @@ int A_Set_DebugDialog(int ativo)
 
 int A_Set_Unit(char unidade)
 {
-    char linha[32];
-    snprintf(linha, sizeof linha, "UNIDADE %c\n", unidade);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "UNIDADE %c\n", unidade);
     return 0;
 }
 
@@ -589,42 +566,34 @@ int A_Set_Syssetting(int transferencia, int corte, int comprimento, int zero, in
 
 int A_Set_Darkness(int intensidade)
 {
-    char linha[32];
-    snprintf(linha, sizeof linha, "INTENSIDADE %d\n", intensidade);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "INTENSIDADE %d\n", intensidade);
     return 0;
 }
 
 void A_Clear_Memory(void)
 {
-    anotarArgox("LIMPAR\n");
+    anotar("Winppla.txt", "LIMPAR\n");
 }
 
 void A_ClosePrn(void)
 {
-    anotarArgox("FECHAR\n");
+    anotar("Winppla.txt", "FECHAR\n");
 }
 
 int A_Prn_Text_TrueType(int x, int y, int tamanho, const char *fonte, int giro, int peso, int italico, int sublinhado, int riscado, const char *nome, const char *dado, int memoria)
 {
-    char linha[600];
-    snprintf(linha, sizeof linha, "TEXTO %d %d %d %s %s %s\n", x, y, tamanho, fonte, nome, dado);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "TEXTO %d %d %d %s %s %s\n", x, y, tamanho, fonte, nome, dado);
     return 0;
 }
 
 int A_Prn_Barcode(int x, int y, int giro, char tipo, int estreita, int larga, int altura, char modo, int numerico, const char *dado)
 {
-    char linha[300];
-    snprintf(linha, sizeof linha, "BARRAS %d %d %c %d %s\n", x, y, tipo, altura, dado);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "BARRAS %d %d %c %d %s\n", x, y, tipo, altura, dado);
     return 0;
 }
 
 int A_Print_Out(int largura, int altura, int copias, int quantidade)
 {
-    char linha[32];
-    snprintf(linha, sizeof linha, "IMPRIMIR %d\n", copias);
-    anotarArgox(linha);
+    anotar("Winppla.txt", "IMPRIMIR %d\n", copias);
     return 0;
 }
