@@ -75,12 +75,6 @@ namespace Testes
             }).ToList();
         }
 
-        private static string TextoDosNovos(string[] antes, int minimo)
-        {
-            string[] pdfs = Impressoras.NovosPdfs(antes, minimo);
-            return string.Join("\n", pdfs.Select(Impressoras.Texto));
-        }
-
         /// <summary>
         /// Os produtos saem em ordem, sem repetição, até o último. O Mono imprime o texto numa escala
         /// 100/72 maior, e o fim de cada página A4 fica de fora do PDF: faltas não se conferem aqui.
@@ -146,7 +140,7 @@ namespace Testes
             new ImpressaoNova().ImprimirNota65(Nota(), new List<DuplicatasNFeCAB>(), Produtos(120), null);
 
             string pdf = Impressoras.NovosPdfs(antes, 1).Single();
-            Assert.True(int.Parse(Regex.Match(Impressoras.Rodar("pdfinfo", pdf), @"Pages:\s+(\d+)").Groups[1].Value) >= 3);
+            Assert.True(Impressoras.Paginas(pdf) >= 3);
             string texto = Impressoras.Texto(pdf);
             ProdutosEmOrdemSemRepetir(texto, 120);
         }
@@ -160,10 +154,7 @@ namespace Testes
 
             new ImpressaoNova().ImprimirNota65(Nota(), new List<DuplicatasNFeCAB>(), Produtos(1), null);
 
-            for (int i = 0; i < 300 && Impressoras.TrabalhosConcluidos("PDF2") == antes; i++)
-            {
-                Thread.Sleep(100);
-            }
+            Impressoras.Espera(() => Impressoras.TrabalhosConcluidos("PDF2") != antes);
             Assert.Equal(antes + 1, Impressoras.TrabalhosConcluidos("PDF2"));
 
             File.WriteAllText(Path.Combine(pasta, "impNaoFiscal.txt"), "show");
@@ -227,7 +218,7 @@ namespace Testes
 
             string pdf = Impressoras.NovosPdfs(antes, 1).Single();
             Assert.Equal(trabalhos + 1, Impressoras.TrabalhosConcluidos("PDF2"));
-            Assert.True(int.Parse(Regex.Match(Impressoras.Rodar("pdfinfo", pdf), @"Pages:\s+(\d+)").Groups[1].Value) >= 3);
+            Assert.True(Impressoras.Paginas(pdf) >= 3);
             string texto = Impressoras.Texto(pdf);
             ProdutosEmOrdemSemRepetir(texto, 150);
         }

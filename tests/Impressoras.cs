@@ -2,8 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
-using Xunit;
 
 namespace Testes
 {
@@ -78,6 +78,21 @@ namespace Testes
         public static string[] Codigos(string png, bool bytes = false)
         {
             return Rodar("zbarimg", "--quiet --raw " + (bytes ? "-Sbinary " : "") + "\"" + png + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).OrderBy(t => t).ToArray();
+        }
+
+        /// <summary>Espera até 30 s que a condição valha; devolve a condição no fim.</summary>
+        public static bool Espera(Func<bool> condicao)
+        {
+            for (int i = 0; i < 300 && !condicao(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condicao();
+        }
+
+        public static int Paginas(string pdf)
+        {
+            return int.Parse(Regex.Match(Rodar("pdfinfo", "\"" + pdf + "\""), @"Pages:\s+(\d+)").Groups[1].Value);
         }
 
         /// <summary>Quantos trabalhos a fila já concluiu.</summary>

@@ -69,7 +69,7 @@ namespace Testes
             File.WriteAllText(Path.Combine(pasta, "cozinha.txt"), "PDF2");
             Imprimir(Json(0, "", "COZINHA", cozinha: true));
 
-            Assert.True(Espera(() => Impressoras.TrabalhosConcluidos("PDF2") == antes + 3));
+            Assert.True(Impressoras.Espera(() => Impressoras.TrabalhosConcluidos("PDF2") == antes + 3));
         }
 
         [Fact]
@@ -102,15 +102,6 @@ namespace Testes
             Imprimir(Json(1000, "COM3", "CUPOM\n" + longa));
 
             Assert.Equal("CUPOM\n" + new string('A', 40) + "\nBB\n\u0010", File.ReadAllText("COM3.txt"));
-        }
-
-        private static bool Espera(System.Func<bool> condicao)
-        {
-            for (int i = 0; i < 300 && !condicao(); i++)
-            {
-                System.Threading.Thread.Sleep(100);
-            }
-            return condicao();
         }
     }
 }
