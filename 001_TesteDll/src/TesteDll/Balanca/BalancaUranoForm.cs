@@ -141,7 +141,7 @@ namespace TesteDll.Balanca
                         // Get kg from the first instance of kg
                         string txt = this.textBox1.Text;
                         int indOfkgFrm1 = (txt.Substring(strtColu2)).IndexOf(" kg");
-                        txt = txt.Substring(indOfkgFrm1 - 10, 11).Trim();
+                        txt = txt.Substring(strtColu2 + indOfkgFrm1 - 10, 11).Trim();
                         label1.Text = txt;
 
                     }
