@@ -308,15 +308,23 @@ int genkkey(char *chavePublica, char *chavePrivada)
     return 1;
 }
 
-int generateEAD(const char *arquivo, const char *chavePublica, const char *chavePrivada, char *ead, int assinar)
+/* MD5 do arquivo inteiro (com a chave, se houver); 0 quando o arquivo não abre */
+static int resumirArquivo(const char *arquivo, const char *chave, char *resumo)
 {
     size_t n;
-    char resumo[33];
     unsigned char *dados = lerArquivo(arquivo, &n);
     if (dados == NULL)
         return 0;
-    md5Hex(dados, n, chavePrivada, resumo);
+    md5Hex(dados, n, chave, resumo);
     free(dados);
+    return 1;
+}
+
+int generateEAD(const char *arquivo, const char *chavePublica, const char *chavePrivada, char *ead, int assinar)
+{
+    char resumo[33];
+    if (!resumirArquivo(arquivo, chavePrivada, resumo))
+        return 0;
     copiarNoEspaco(ead, resumo);
     if (assinar == 1)
         anotar(arquivo, "EAD%s\r\n", resumo);
@@ -343,13 +351,9 @@ int validateFile(const char *arquivo, const char *chavePublica, const char *chav
 
 int md5FromFile(const char *arquivo, char *md5)
 {
-    size_t n;
     char resumo[33];
-    unsigned char *dados = lerArquivo(arquivo, &n);
-    if (dados == NULL)
+    if (!resumirArquivo(arquivo, NULL, resumo))
         return 0;
-    md5Hex(dados, n, NULL, resumo);
-    free(dados);
     copiarNoEspaco(md5, resumo);
     return 1;
 }
