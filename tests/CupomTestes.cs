@@ -94,10 +94,24 @@ namespace Testes
             string[] antes = Impressoras.Pdfs();
             List<ProdutosNFeCAB> produtos = Produtos(3);
             produtos.AddRange(Produtos(2, idNota: 8).Select(p => { p.Desc_Prod = "OUTRA NOTA"; return p; }));
+            List<ImpresaoNFeCab> nota = Nota();
+            nota[0].listaPag.Add(new ImpressaoPagCab { descricao = "CARTAO DE CREDITO PARCELADO EM TRES VEZES SEM JUROS" });
 
-            new ImpressaoNova().ImprimirNota65(Nota(), new List<DuplicatasNFeCAB>(), produtos, null);
+            // A mesma instância imprime duas vezes, e a segunda também sai do começo
+            ImpressaoNova impressao = new ImpressaoNova();
+            impressao.ImprimirNota65(nota, new List<DuplicatasNFeCAB>(), produtos, null);
+            impressao.ImprimirNota65(nota, new List<DuplicatasNFeCAB>(), produtos, null);
 
-            string pdf = Impressoras.NovosPdfs(antes, 1).Single();
+            string[] pdfs = Impressoras.NovosPdfs(antes, 2);
+            Assert.Equal(2, pdfs.Length);
+            foreach (string pdf in pdfs)
+            {
+                NotaCompleta(pdf);
+            }
+        }
+
+        private static void NotaCompleta(string pdf)
+        {
             string texto = Regex.Replace(Impressoras.Texto(pdf), " +", " ");
             foreach (string esperado in new[]
             {
@@ -107,7 +121,7 @@ namespace Testes
                 "DINHEIRO R$ 20,00", "CARTAO DEBITO R$ 10,00", "Valor Total Tributos (Lei 12.741/2012) R$ 4,20",
                 "Número 000001234 Série 001 Emissão 01/12/2026 10:30:00", "nfce.fazenda.sp.gov.br",
                 "3520 1212 3456 7800 0190 6500 1000 0012 3410 0001 2345", "CPF: 123.456.789-09 MARIA SILVA",
-                "Protocolo de autorização: 135200000012345"
+                "Protocolo de autorização: 135200000012345", "CARTAO DE CREDITO PARCELADO EM TRES VEZES"
             })
             {
                 Assert.Contains(esperado, texto);
@@ -121,10 +135,15 @@ namespace Testes
         {
             Impressoras.NovaPasta();
             string[] antes = Impressoras.Pdfs();
-            new ImpressaoNova().ImprimirNota59SAT(Nota(), new List<DuplicatasNFeCAB>(), Produtos(2), null);
+            List<ProdutosNFeCAB> produtos = Produtos(2);
+            produtos.AddRange(Produtos(1, idNota: 8).Select(p => { p.Desc_Prod = "OUTRA NOTA"; return p; }));
+            new ImpressaoNova().ImprimirNota59SAT(Nota(), new List<DuplicatasNFeCAB>(), produtos, null);
 
             string pdf = Impressoras.NovosPdfs(antes, 1).Single();
             string texto = Regex.Replace(Impressoras.Texto(pdf), " +", " ");
+            Assert.Contains("0002 PRODUTO 2", texto);
+            Assert.Contains("QTD. TOTAL ITENS 2", texto);
+            Assert.DoesNotContain("OUTRA NOTA", texto);
             Assert.Contains("Extrato 1234 Caixa 001", texto);
             Assert.Contains("SAT - CUPOM FISCAL ELETRÔNICO", texto);
             Assert.Contains("Número SAT 900004019 Emissão 01/12/2026 10:30:00", texto);
@@ -143,6 +162,47 @@ namespace Testes
             Assert.True(Impressoras.Paginas(pdf) >= 3);
             string texto = Impressoras.Texto(pdf);
             ProdutosEmOrdemSemRepetir(texto, 120);
+        }
+
+        /// <summary>
+        /// Notas curtas de tamanhos diferentes, uma após a outra: as quebras de página caem em pontos
+        /// diferentes de cada nota, entre eles o QR code e o espaço dele antes do protocolo.
+        /// </summary>
+        private static List<ImpresaoNFeCab> Notas(int quantas)
+        {
+            return Enumerable.Range(1, quantas).Select(i =>
+            {
+                ImpresaoNFeCab cb = Nota()[0];
+                cb.IdNota = i;
+                cb.tipoDANFE = 5;
+                cb.inf_complementarNFCe = string.Join("-", Enumerable.Repeat("OBS", i));
+                cb.qrCode += "&n=" + i;
+                cb.Chave_acesso_TRIM = Chave.Substring(0, 40) + i.ToString("0000");
+                return cb;
+            }).ToList();
+        }
+
+        [Fact]
+        public void CodigosDeVariasNotasSaemUmaVezEInteiros()
+        {
+            Impressoras.NovaPasta();
+            List<ImpresaoNFeCab> notas = Notas(6);
+            IEnumerable<string> qrCodes = notas.Select(n => n.qrCode).OrderBy(t => t);
+
+            string[] antes = Impressoras.Pdfs();
+            new ImpressaoNova().ImprimirNota65(notas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), null);
+            Assert.Equal(qrCodes, Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
+
+            antes = Impressoras.Pdfs();
+            using (PrintNFCEForm form = new PrintNFCEForm(notas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), null))
+            {
+                form.ImprimirDireto();
+            }
+            Assert.Equal(qrCodes, Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
+
+            antes = Impressoras.Pdfs();
+            new ImpressaoNova().ImprimirNota59SAT(notas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), null);
+            Assert.Equal(qrCodes.Concat(notas.Select(n => n.Chave_acesso_TRIM)).OrderBy(t => t), Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
         }
 
         [Fact]
@@ -211,7 +271,9 @@ namespace Testes
             string[] antes = Impressoras.Pdfs();
             int trabalhos = Impressoras.TrabalhosConcluidos("PDF2");
 
-            using (PrintNFCEForm form = new PrintNFCEForm(Nota(), new List<DuplicatasNFeCAB>(), Produtos(150), null))
+            List<ImpresaoNFeCab> nota = Nota();
+            nota[0].listaPag.Add(new ImpressaoPagCab { descricao = "CARTAO DE CREDITO PARCELADO EM TRES VEZES SEM JUROS" });
+            using (PrintNFCEForm form = new PrintNFCEForm(nota, new List<DuplicatasNFeCAB>(), Produtos(150), null))
             {
                 form.ImprimirDireto();
             }
@@ -221,6 +283,7 @@ namespace Testes
             Assert.True(Impressoras.Paginas(pdf) >= 3);
             string texto = Impressoras.Texto(pdf);
             ProdutosEmOrdemSemRepetir(texto, 150);
+            Assert.Contains("CARTAO DE CREDITO PARCELADO EM TRES VEZES", texto);
         }
     }
 }

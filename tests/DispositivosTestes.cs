@@ -94,7 +94,7 @@ namespace Testes
         {
             Impressoras.NovaPasta();
 
-            Assert.True(FilizolaPCScale.ConfiguraBalanca(1, 0));
+            Assert.True(FilizolaPCScale.ConfiguraBalanca(1, IntPtr.Zero));
             Assert.True(FilizolaPCScale.InicializaLeitura(1));
             Assert.True(FilizolaPCScale.EnviaPrecoCS(1, 10.0));
             Assert.Equal(1.25, FilizolaPCScale.ObtemInformacao(1, 0));

@@ -66,6 +66,10 @@ namespace Testes
 
             Assert.Equal(10, retorno);
             Assert.Equal("[GAVETA]\n[CORTE PARCIAL]\n", File.ReadAllText("COM5.txt"));
+
+            // O modelo 0, como o 1, é a Bematech: o texto sai na porta e o papel é cortado
+            Assert.Equal(10, ImpNaoFiscal.ImprimirTexto("CUPOM", 0, "COM6"));
+            Assert.Equal("CUPOM\n[CORTE]\n", File.ReadAllText("COM6.txt"));
         }
 
         [Fact]

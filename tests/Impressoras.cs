@@ -61,14 +61,14 @@ namespace Testes
         }
 
         /// <summary>
-        /// Textos dos códigos (QR code, Code 128) da primeira página, lidos sem o texto por cima: o
-        /// Mono imprime o texto numa escala maior que as imagens, e ele cobre os códigos.
+        /// Textos dos códigos (QR code, Code 128) da primeira página, ou de todas, lidos sem o texto
+        /// por cima: o Mono imprime o texto numa escala maior que as imagens, e ele cobre os códigos.
         /// </summary>
-        public static string[] CodigosDaPagina(string pdf)
+        public static string[] CodigosDaPagina(string pdf, bool todas = false)
         {
-            string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
-            Rodar("gs", "-q -sDEVICE=pnggray -r300 -dFILTERTEXT -dFirstPage=1 -dLastPage=1 -o \"" + png + "\" \"" + pdf + "\"");
-            return Codigos(png);
+            string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Rodar("gs", "-q -sDEVICE=pnggray -r300 -dFILTERTEXT " + (todas ? "" : "-dFirstPage=1 -dLastPage=1 ") + "-o \"" + png + "-%03d.png\" \"" + pdf + "\"");
+            return Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(png) + "-*.png").SelectMany(p => Codigos(p)).OrderBy(t => t).ToArray();
         }
 
         /// <summary>

@@ -363,7 +363,7 @@ int md5FromFile(const char *arquivo, char *md5)
 
 static double precoFilizola = 0;
 
-int ConfiguraBalanca(int balanca, long long janela)
+int ConfiguraBalanca(int balanca, void *janela)
 {
     anotar("PcScale.txt", "ConfiguraBalanca %d\n", balanca);
     return 1;
@@ -394,7 +394,7 @@ int EnviaPrecoCS(int balanca, double preco)
     return 1;
 }
 
-int ExibeMsgErro(long long janela)
+int ExibeMsgErro(void *janela)
 {
     anotar("PcScale.txt", "ExibeMsgErro\n");
     return 1;

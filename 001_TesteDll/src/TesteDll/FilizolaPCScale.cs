@@ -10,7 +10,7 @@ namespace TesteDll
     public class FilizolaPCScale
     {
         [DllImport("PcScale.dll")]
-        public static extern bool ConfiguraBalanca(int balanca,Int64 Handle );
+        public static extern bool ConfiguraBalanca(int balanca,IntPtr Handle );
 
         [DllImport("PcScale.dll")]
         public static extern bool InicializaLeitura(int balanca);
@@ -25,7 +25,7 @@ namespace TesteDll
         public static extern bool EnviaPrecoCS(int balanca,double preco);
 
         [DllImport("PcScale.dll")]
-        public static extern bool ExibeMsgErro(Int64 Handle);
+        public static extern bool ExibeMsgErro(IntPtr Handle);
 
     }
 }

@@ -299,9 +299,8 @@ namespace TesteDll
         {
             ImpressoraNaoFiscal impressoraNaoFiscal = null;
 
-            // Only model 1 creates a printer object; for other models except 51 it stays null when
-            // it reaches ImprimirLinha.
-            if (modelo == 1) //iTerminal_PDV - USB
+            // Every model except 51 (Daruma DUAL) prints through the Bematech component below.
+            if (modelo != 51) //iTerminal_PDV - USB
             {
                 //Instancia o componente e define o nome do porta
                 impressoraNaoFiscal = new ImpressoraNaoFiscal(ModeloImpressoraNaoFiscal.MP20ELGIN, porta);

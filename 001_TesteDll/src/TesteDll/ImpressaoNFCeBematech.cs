@@ -140,10 +140,10 @@ namespace TesteDll
                 tamLn = tamanhoLinhaB;
             }
 
-            // If textoEsq is longer than the line, padL is negative and PadLeft throws
-            // ArgumentOutOfRangeException. Example: "VALOR TOTAL" (11) on 66 pads the right text
-            // to 55. A right text over 55 makes the line longer than 66.
-            int padL = tamLn - textoEsq.Length;
+            // If textoEsq is longer than the line, padL is held at 0 and the right text follows it
+            // directly. Example: "VALOR TOTAL" (11) on 66 pads the right text to 55. A right text
+            // over 55 makes the line longer than 66.
+            int padL = Math.Max(tamLn - textoEsq.Length, 0);
 
             saidaTextoE += textoDir.PadLeft(padL, ' ');
 
@@ -225,7 +225,7 @@ namespace TesteDll
                     if (!ImprimirTexto2B(cabecalho, e)) { return false; }
                     if (!ImprimirTexto2B(Altrac, e)) { return false; }
 
-                    foreach (ProdutosNFeCAB it in produtos)
+                    foreach (ProdutosNFeCAB it in listProd)
                     {
                         decimal quant = Convert.ToDecimal(it.Quantidade);
                         string item = Convert.ToInt32(it.item).ToString("000");
@@ -236,8 +236,8 @@ namespace TesteDll
                     }
                 }
 
-                // The total quantity is taken from the quant property of the products.
-                decimal qTProd = produtos.Sum(it => it.quant);
+                // The total quantity is taken from the quant property of the note's products.
+                decimal qTProd = listProd.Sum(it => it.quant);
 
                 if (!ImprimirTexto2B(TextoEsquerdaDireitaB("QTD. TOTAL ITENS", qTProd.ToString()), e)) { return false; }
                 if (!ImprimirTexto2B(TextoEsquerdaDireitaB("TOTAL DOS PRODUTOS", c.totProd.ToString("c2")), e)) { return false; }
@@ -378,7 +378,8 @@ namespace TesteDll
                     if (!ImprimirTexto2B(CentralizaTextoB("CONSUMIDOR NÃO IDENTIFICADO"), e)) { return false; }
                 }
 
-                // With no QR code text, valorQRCode keeps whatever it held before.
+                // With no QR code text, valorQRCode stays empty, not the previous note's.
+                valorQRCode = "";
                 if (!string.IsNullOrEmpty(c.qrCode))
                 {
                     if (!ImprimirTexto2B(CentralizaTextoB("Consulta via leitor de QR Code"), e)) { return false; }

@@ -51,6 +51,8 @@ namespace TesteDll
             this.duplicatas = duplicatas;
             this.produtos = produtos;
             this.logoMarca = logoMarca;
+            // The last page disposes the brush, so each job draws with a new one.
+            mCaneta = new SolidBrush(Color.Black);
             // With OriginAtMargins false, coordinates are measured from the printable-area corner,
             // not from the margins. Since margemEsquerda and margemSuperior are 0, text starts at
             // that corner. The page-break limit still uses MarginBounds.Height.
@@ -107,6 +109,7 @@ namespace TesteDll
             this.duplicatas = duplicatas;
             this.produtos = produtos;
             this.logoMarca = logoMarca;
+            mCaneta = new SolidBrush(Color.Black);
             pd.OriginAtMargins = false;
 
             string rawSettings = "";
@@ -179,10 +182,10 @@ namespace TesteDll
                 tamLn = tamanhoLinha;
             }
 
-            // If the left text is longer than the line, Totl goes negative and PadLeft throws
-            // ArgumentOutOfRangeException. If the two texts together are longer than the line, the
-            // result is longer than tamLn and gets wrapped when printed.
-            int Totl = (tamLn - textoEsq.Length);
+            // If the left text is longer than the line, Totl is held at 0 and the right text follows
+            // it directly. If the two texts together are longer than the line, the result is
+            // longer than tamLn and gets wrapped when printed.
+            int Totl = Math.Max(tamLn - textoEsq.Length, 0);
             str += textoDir.PadLeft(Totl, ' ');
             return str;
         }
@@ -425,7 +428,7 @@ namespace TesteDll
 
                         if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
                         {
-                            e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha4, tamanhoLinha4), fonteImpressao2, mCaneta, margemEsquerda, yPosicao, new StringFormat());
+                            e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha4, tamanhoLinha4), fonteImpressao4, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
                         }
 
@@ -441,7 +444,7 @@ namespace TesteDll
 
                         if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
                         {
-                            e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha4, sobraLinha), fonteImpressao2, mCaneta, margemEsquerda, yPosicao, new StringFormat());
+                            e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha4, sobraLinha), fonteImpressao4, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
                         }
                         contadorGeral++;
@@ -493,7 +496,10 @@ namespace TesteDll
             }
             else
             {
+                // The counters start again from zero, so a later job on this instance begins at
+                // the first line.
                 e.HasMorePages = false;
+                contadorMudaPagina = 0; contador = 0; contadorGeral = 0;
                 mCaneta.Dispose();
             }
         }
@@ -756,18 +762,32 @@ namespace TesteDll
                     // Moves the image 9 units below the current row, so it clears the preceding
                     // text line.
                     yPosicao = yPosicao + 9;
-                    //codigo centralizado, ja subtraindo o 70 e 130
-                    e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
-                    contador++;
+
+                    // é necessario imprimir outra pagina: o código não cabe nesta
+                    if (yPosicao + 130 > alturaPagina)
+                    {
+                        image.Dispose();
+                        return false;
+                    }
+
+                    // On a replayed page a code already printed is skipped, like the text lines.
+                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    {
+                        //codigo centralizado, ja subtraindo o 70 e 130
+                        e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
+                        contador++;
+                    }
                     contadorGeral++;
+                    image.Dispose();
                 }
 
                 if (!string.IsNullOrEmpty(cb.protocolo))
                 {
                     // Skips 10 rows so the protocol text prints below the QR code, which took only
-                    // one row when drawn. Both counters move together so replayed pages keep the
-                    // same numbering.
-                    contador = contador + 10;
+                    // one row when drawn. On a replayed page the skipped rows are only counted, so
+                    // the numbering stays the same without blank rows at the top.
+                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        contador = contador + 10;
                     contadorGeral = contadorGeral + 10;
                     if (!ImprimirTexto3("Protocolo de autorização: " + cb.protocolo, e))
                         return false;
@@ -799,7 +819,10 @@ namespace TesteDll
             }
             else
             {
+                // The counters start again from zero, so a later job on this instance begins at
+                // the first line.
                 e.HasMorePages = false;
+                contadorMudaPagina = 0; contador = 0; contadorGeral = 0;
                 mCaneta.Dispose();
             }
         }
@@ -1020,11 +1043,23 @@ namespace TesteDll
                 Image bmp = code128.CreateDrawingImage(Color.Black, Color.White);
                 yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                 yPosicao = yPosicao;
+
+                // é necessario imprimir outra pagina: o código de barras não cabe nesta
+                if (yPosicao + 25 > alturaPagina)
+                {
+                    bmp.Dispose();
+                    return false;
+                }
+
                 // Drawn at x 20, 250 wide and 25 high, starting at the current row. The QR code
-                // below accounts for those 25 units.
-                e.Graphics.DrawImage(bmp, 20, Convert.ToInt32(yPosicao), 250, 25);
-                contador++;
+                // below accounts for those 25 units. A replayed page skips a code already printed.
+                if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                {
+                    e.Graphics.DrawImage(bmp, 20, Convert.ToInt32(yPosicao), 250, 25);
+                    contador++;
+                }
                 contadorGeral++;
+                bmp.Dispose();
 
                 if (!string.IsNullOrEmpty(cb.qrCode))
                 {
@@ -1043,10 +1078,22 @@ namespace TesteDll
                     yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                     // Starts the QR code 25 units lower to clear the barcode drawn just above.
                     yPosicao = yPosicao + 25; //tamanho do código de barras é 25
-                    //codigo centralizado, ja subtraindo o 70 e 130
-                    e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
-                    contador++;
+
+                    // é necessario imprimir outra pagina: o código não cabe nesta
+                    if (yPosicao + 130 > alturaPagina)
+                    {
+                        image.Dispose();
+                        return false;
+                    }
+
+                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    {
+                        //codigo centralizado, ja subtraindo o 70 e 130
+                        e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
+                        contador++;
+                    }
                     contadorGeral++;
+                    image.Dispose();
                 }
 
             } // end foreach

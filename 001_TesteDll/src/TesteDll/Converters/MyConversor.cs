@@ -441,9 +441,8 @@ namespace TesteDll.Converters
         public static notaNFE3.TCListServ GetTCListServ(this int valor)
         {
             notaNFE3.TCListServ torig = notaNFE3.TCListServ.Item0101;
-            // Pads to only 3 digits, so 101 becomes "Item101", which cannot match a four-digit
-            // name such as Item0101. Values of 1000 or more are not padded at all.
-            Enum.TryParse("Item" + valor.ToString().PadLeft(3, '0'), true, out torig);
+            // Pads to 4 digits so that 101 becomes "Item0101", as in the member names.
+            Enum.TryParse("Item" + valor.ToString().PadLeft(4, '0'), true, out torig);
             return torig;
         }
 

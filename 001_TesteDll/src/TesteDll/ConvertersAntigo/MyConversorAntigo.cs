@@ -394,12 +394,12 @@ namespace TesteDll.ConvertersAntigo
         }
 
         /// <summary>
-        /// Pads to three digits, so 7 becomes "Item007". Four-digit values pass through unchanged.
+        /// Pads to four digits, so 101 becomes "Item0101". Four-digit values pass through unchanged.
         /// </summary>
         public static TCListServ GetTCListServ(this int valor)
         {
             var _uf = TCListServ.Item0101;
-            Enum.TryParse<TCListServ>("Item" + valor.ToString().PadLeft(3,'0'), true, out _uf);
+            Enum.TryParse<TCListServ>("Item" + valor.ToString().PadLeft(4,'0'), true, out _uf);
             return _uf;
 
         }

@@ -45,8 +45,7 @@ namespace TesteDll.ImpressaoPDF
          /// <summary>
          /// Writes every label to a new PDF in the temp folder, opens it with the default viewer
          /// and returns its path. Font sizes are in points; esquerda and topo are the left and top
-         /// margins. Any error while building is swallowed, so the file may come out partial or
-         /// empty.
+         /// margins. On any error while building a message box is shown and null is returned.
          /// </summary>
          public static string Imprimir(string dados, 
             float fonteNome, 
@@ -180,7 +179,8 @@ namespace TesteDll.ImpressaoPDF
 
                     Chunk chunkEmpresa = new Chunk("\n" + item.empresa.Replace("Lojinha", ""), fontesEmpresa);
                     Chunk chunkEmpresaSufixo = new Chunk("Lojinha\n", fontesEmpresaSufixo);
-                    Chunk chunkTelefone = new Chunk(item.telefone, fontesTelefone);
+                    // Without the suffix, whose chunk ends the line, the phone starts its own line.
+                    Chunk chunkTelefone = new Chunk((comSufixo ? "" : "\n") + item.telefone, fontesTelefone);
 
                     Phrase phrase = new Phrase(chunkAlunoLabel);
                     phrase.Add(chunkAluno);
@@ -235,10 +235,10 @@ namespace TesteDll.ImpressaoPDF
 
                     table.AddCell(cellLabelContador);
                                     
-                    // Checked before posicao is incremented, so the page ends after the 31st cell,
-                    // not after 30. The new table then restarts the column count at 1, not 0, so
-                    // the padding no longer matches the real column on later pages.
-                    if (posicao == 30)
+                    // Checked before posicao is incremented, so the page ends after the 30th cell,
+                    // ten full rows. Both counters restart at -1 so the increments below bring
+                    // them to 0 for the first cell of the new page.
+                    if (posicao == 29)
                     {
                         document.Add(table);
                         document.NewPage();
@@ -249,21 +249,24 @@ namespace TesteDll.ImpressaoPDF
                         table.SetWidths(new float[] { 1f, 1f, 1f });
                         table.LockedWidth = true;
 
-                        posicao = 0;
-                        colunaContador = 0;
+                        posicao = -1;
+                        colunaContador = -1;
                     }           
 
                     colunaContador++;
                     posicao++;
                 }
 
-                // A PdfPTable only renders complete rows, so if the last row has fewer than three
-                // labels, those labels are lost.
+                // A PdfPTable only renders complete rows, so a last row with fewer than three
+                // labels is completed with empty cells.
+                table.CompleteRow();
                 document.Add(table);
                 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("DIFICULDADE AO GERAR PDF\n\nERRO: " + ex.Message);
+                return null;
             }
             finally
             {
@@ -271,8 +274,7 @@ namespace TesteDll.ImpressaoPDF
                 
             }            
 
-            // Runs even after a failure, opening whatever was written, or failing if the file was
-            // never created.
+            // Reached only when the whole file was written.
             Process.Start(arquivo);
 
             return arquivo;

@@ -152,7 +152,7 @@ namespace TesteDll.Print
             {
                 tamLn = tamanhoLinha;
             }
-            int tam = tamLn - textoEsq.Length;
+            int tam = Math.Max(tamLn - textoEsq.Length, 0);
             texto += textoDir.PadLeft(tam, ' ');
             return texto;
         }
@@ -293,8 +293,7 @@ namespace TesteDll.Print
         }
 
         /// <summary>
-        /// Same layout at width 47. Split chunks are drawn in the 8-point font, but lines that fit
-        /// are drawn in the 7-point font.
+        /// Same layout at width 47, in the 7-point font.
         /// </summary>
         public bool ImprimirTexto4(string textoParam, PrintPageEventArgs e)
         {
@@ -315,7 +314,7 @@ namespace TesteDll.Print
                         if (yPosicao > alturaPagina) return false;
                         if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
-                            e.Graphics.DrawString(item.Substring(i * tamanhoLinha4, tamanhoLinha4), fonteImpressao2,
+                            e.Graphics.DrawString(item.Substring(i * tamanhoLinha4, tamanhoLinha4), fonteImpressao4,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
                         }
@@ -329,7 +328,7 @@ namespace TesteDll.Print
                         if (yPosicao > alturaPagina) return false;
                         if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
-                            e.Graphics.DrawString(item.Substring(total * tamanhoLinha4, menor), fonteImpressao2,
+                            e.Graphics.DrawString(item.Substring(total * tamanhoLinha4, menor), fonteImpressao4,
                                                          mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
                         }
@@ -478,6 +477,8 @@ namespace TesteDll.Print
                     Image image = Image.FromStream(ms) as System.Drawing.Image;
 
                     e.Graphics.DrawImage(image, 100, Convert.ToInt32(yPosicao), 90, 40);
+                    image.Dispose();
+                    ms.Dispose();
                     contador += 4;
                     contadorGeral += 4;
                 }
@@ -672,20 +673,31 @@ namespace TesteDll.Print
 
                     Image img = qrCodeEncoder.Encode(cab.qrCode);
 
-                    // The QR image is placed 9 units below the current row, with no page check,
-                    // and counts as a single row; the protocol block then reserves ten more rows
-                    // so the text clears the image.
+                    // The QR image is placed 9 units below the current row and counts as a single
+                    // row; the protocol block then reserves ten more rows so the text clears the
+                    // image. A code that does not fit goes to the next page, and a replayed page
+                    // skips a code already printed, like the text lines.
                     yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
                     yPosicao += 9;
 
-                    e.Graphics.DrawImage(img, 70, Convert.ToInt32(yPosicao), 130, 130);
-                    contador++;
+                    if (yPosicao + 130 > alturaPagina)
+                    {
+                        img.Dispose();
+                        return false;
+                    }
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
+                    {
+                        e.Graphics.DrawImage(img, 70, Convert.ToInt32(yPosicao), 130, 130);
+                        contador++;
+                    }
                     contadorGeral++;
+                    img.Dispose();
                 }
 
                 if (!String.IsNullOrEmpty(cab.protocolo))
                 {
-                    contador += 10;
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
+                        contador += 10;
                     contadorGeral += 10;
                     if (!ImprimirTexto3("Protocolo de autorização: " + cab.protocolo, e)) return false;
                 }
