@@ -83,6 +83,24 @@ namespace Testes
                 Assert.True(decorrido < 2500);
                 balanca.Kill();
             }
+
+            // Porta que não existe: a resposta fica vazia, como no tempo esgotado, sem exceção
+            Exception erro = null;
+            ThreadExceptionEventHandler anotar = (s, e) => erro = e.Exception;
+            Application.ThreadException += anotar;
+            using (BalancaUranoForm form = new BalancaUranoForm(porta + "-ausente"))
+            {
+                Mostrar(form, f =>
+                {
+                    if (erro != null)
+                    {
+                        f.Close();
+                    }
+                });
+                Application.ThreadException -= anotar;
+                Assert.Null(erro);
+                Assert.Equal("", form.resposta);
+            }
         }
 
         [Fact]

@@ -223,22 +223,20 @@ namespace TesteDll
 						// 2 in campo2.
 						if (i <= 5)
 						{
-							// PadLeft takes a total width, and tam - titulo.Length is never more
-							// than the title length. So this call adds no padding, and titles are
-							// not aligned to 15 characters.
-							duplicatas.campo1 += dt + " | " + titulo.PadLeft(tam - titulo.Length, ' ') + " | " + vlr + "\n";
+							// PadLeft takes a total width, so titles are aligned to 15 characters.
+							duplicatas.campo1 += dt + " | " + titulo.PadLeft(tam, ' ') + " | " + vlr + "\n";
 						}
 						if (i > 5 && i <= 10)
 						{
-							duplicatas.campo2 += dt + " | " + titulo.PadLeft(tam - titulo.Length, ' ') + " | " + vlr + "\n";
+							duplicatas.campo2 += dt + " | " + titulo.PadLeft(tam, ' ') + " | " + vlr + "\n";
 						}
 						if (i > 10 && i <= 15)
 						{
-							duplicatas.campo3 += dt + " | " + titulo.PadLeft(tam - titulo.Length, ' ') + " | " + vlr + "\n";
+							duplicatas.campo3 += dt + " | " + titulo.PadLeft(tam, ' ') + " | " + vlr + "\n";
 						}
 						if (i > 15 && i <= 20)
 						{
-							duplicatas.campo4 += dt + " | " + titulo.PadLeft(tam - titulo.Length, ' ') + " | " + vlr + "\n";
+							duplicatas.campo4 += dt + " | " + titulo.PadLeft(tam, ' ') + " | " + vlr + "\n";
 						}
 					}
 				}
@@ -573,8 +571,7 @@ namespace TesteDll
 							}
 							if (!string.IsNullOrEmpty(refNF.CNPJ))
 							{
-								// The mask used here has eleven digits.
-								descRefNF += ", CNPJ: " + string.Format(@"{0:000\.000\.000\-00}", Convert.ToInt64(refNF.CNPJ));
+								descRefNF += ", CNPJ: " + string.Format(@"{0:00\.000\.000\/0000\-00}", Convert.ToInt64(refNF.CNPJ));
 							}
 							descRefNF += " UF: " + Util.ExtraiNumeros(refNF.cUF.ToString());
 							impresaoNFe.obs1 += "NF referênciada - " + descRefNF + "\n";
@@ -598,7 +595,7 @@ namespace TesteDll
 							}
 							if (refNFP.ItemElementName == notaNFE3.ItemChoiceType.CNPJ)
 							{
-								descRefNFP += ", CNPJ: " + string.Format(@"{0:000\.000\.000\-00}", Convert.ToInt64(refNFP.Item));
+								descRefNFP += ", CNPJ: " + string.Format(@"{0:00\.000\.000\/0000\-00}", Convert.ToInt64(refNFP.Item));
 							}
 							else
 							{
@@ -647,10 +644,9 @@ namespace TesteDll
 						foreach (notaNFE3.TNFeInfNFeTranspVol vol in tNfeProc.NFe.infNFe.transp.vol)
 						{
 							impresaoNFe.obs1 += "Esp.: " + vol.esp + " Marca.: " + vol.marca + " Num.: " + vol.nVol + "\n";
-							// The || condition is always true, so an empty weight reaches
-							// Convert.ToDecimal.
-							if (vol.pesoB != null || vol.pesoB != String.Empty) pesoB += Convert.ToDecimal(vol.pesoB, ptCulture);
-							if (vol.pesoL != null || vol.pesoL != String.Empty) pesoL += Convert.ToDecimal(vol.pesoL, ptCulture);
+							// A missing or empty weight adds nothing.
+							if (vol.pesoB != null && vol.pesoB != String.Empty) pesoB += Convert.ToDecimal(vol.pesoB, ptCulture);
+							if (vol.pesoL != null && vol.pesoL != String.Empty) pesoL += Convert.ToDecimal(vol.pesoL, ptCulture);
 							if (vol.qVol != null && vol.qVol != String.Empty) qVol += Convert.ToInt32(vol.qVol);
 						}
 						impresaoNFe.Peso_Bruto = pesoB.ToString();
@@ -1083,14 +1079,14 @@ namespace TesteDll
 				string dEmi = envCFe.infCFe.ide.dEmi;
 				string hEmi = envCFe.infCFe.ide.hEmi;
 				// dEmi is AAAAMMDD and hEmi is HHMMSS. The parts are joined as dd/MM/yyyy HH:mm:ss
-				// and parsed with the current culture, which assumes a day-first culture.
+				// and parsed in that exact format, whatever the current culture.
 				string ano = dEmi.Substring(0, 4);
 				string mes = dEmi.Substring(4, 2);
 				string dia = dEmi.Substring(6, 2);
 				string hora = hEmi.Substring(0, 2);
 				string min = hEmi.Substring(2, 2);
 				string sec = hEmi.Substring(4, 2);
-				DateTime dtAux = DateTime.Parse(dia + "/" + mes + "/" + ano + " " + hora + ":" + min + ":" + sec);
+				DateTime dtAux = DateTime.ParseExact(dia + "/" + mes + "/" + ano + " " + hora + ":" + min + ":" + sec, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 				impresaoNFe.data_emissao_string = dtAux.ToString("dd/MM/yyyy HH:mm:ss");
 				impresaoNFe.Data_emissao = dtAux;
 				// Dados do emitente

@@ -95,10 +95,9 @@ namespace TesteDll
             if (larguraTexto > largura)
             {
                 // Drops enough trailing characters to fit the width. Example: 160 characters at
-                // size 6 is 592 wide. Against 543 that is 49 too wide, which rounds to 13
-                // characters cut, leaving 147. Convert.ToInt32 rounds to the nearest whole number,
-                // ties to even.
-                int to = Convert.ToInt32((larguraTexto - largura) / espaco);
+                // size 6 is 592 wide. Against 543 that is 49 too wide, which rounds up to 14
+                // characters cut, leaving 146.
+                int to = Convert.ToInt32(Math.Ceiling((larguraTexto - largura) / espaco));
                 texto1 = texto1.Substring(0, texto.Length - to);
             }
 
@@ -111,9 +110,10 @@ namespace TesteDll
 
         public void Texto(float x, float y, string texto, int tamanhoFonte, PdfContentByte cb)
         {
+            if (texto == null)
+                texto = "";
+
             float alt = tamanhoFonte;
-            // texto must not be null here, because Split is called on it without the null check
-            // the other overloads have.
             string[] quebras = texto.Split('\n');
             if (quebras.Length > 1)
             {

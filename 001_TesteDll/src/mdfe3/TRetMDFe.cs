@@ -14,7 +14,7 @@ namespace mdfe3 {
     [System.Xml.Serialization.XmlRootAttribute("retMDFe", Namespace="http://www.portalfiscal.inf.br/mdfe", IsNullable=false)]
     public class TRetMDFe : object, System.ComponentModel.INotifyPropertyChanged {
         
-        public object tpAmb;
+        public TAmb tpAmb;
         
         public TCodUfIBGE cUF;
         

@@ -279,9 +279,8 @@ namespace SellaLor.IxbeZa
                 byte[] tril1 = new byte[2000];
                 byte[] tril2 = new byte[2000];
 
-                // The DLL's return code is discarded, so this method returns 0 whenever the tracks
-                // decode, even if the read itself failed.
-                LeCartaoDireto(msg, tril1, tril2);
+                // The DLL's return code is what this method returns once the tracks decode.
+                long resposta = LeCartaoDireto(msg, tril1, tril2);
 
                 // Tracks are decoded as UTF-8 while outgoing text is encoded as ASCII; for plain
                 // ASCII track data both give the same text.
@@ -293,7 +292,7 @@ namespace SellaLor.IxbeZa
                 
                 trilha2 = Encoding.UTF8.GetString(tril2);
                 trilha2 = trilha2.Substring(0, trilha2.IndexOf('\0'));
-                return 0;
+                return resposta;
             }
             catch (Exception)
             {

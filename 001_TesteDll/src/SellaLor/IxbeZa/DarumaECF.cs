@@ -135,8 +135,11 @@ namespace SellaLor.IxbeZa
                     }
 
 
-                    // In this overload the error dialog opens even when mensagem is empty, for
-                    // example when there is only a warning.
+                    // As in the other overload, a warning alone leaves mensagem empty and counts as
+                    // success, with no error dialog.
+                    if (string.IsNullOrEmpty(mensagem))
+                        return TesteDll.DarumaFI32.ECF_RETORNO_OK;
+
                     TesteDll.ECF.ECFErroForm erroForm = new TesteDll.ECF.ECFErroForm();
                     erroForm.Text = "Erro DARUMA";
                     erroForm.Mensagem = mensagem;

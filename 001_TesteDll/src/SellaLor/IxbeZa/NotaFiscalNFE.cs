@@ -164,10 +164,8 @@ namespace SellaLor.IxbeZa
             else
             {
 
-                // The NFS-e batch number is 10 digits: year, month, day, minutes, seconds. The
-                // hour is absent, so calls exactly one hour apart at the same minute and second
-                // produce the same number.
-                lote = DateTime.Now.ToString("yyMMddmmss");
+                // The NFS-e batch number is 12 digits: year, month, day, hour, minutes, seconds.
+                lote = DateTime.Now.ToString("yyMMddHHmmss");
 
                 try
                 {
@@ -636,11 +634,12 @@ namespace SellaLor.IxbeZa
             {
 
                 XmlSchemaSet schemas = new XmlSchemaSet();
-                schemas.Add("http://www.portalfiscal.inf.br/nfe", XmlReader.Create(caminhoXSD + "leiauteNFe_v3.10.xsd"));
-                schemas.Add("http://www.portalfiscal.inf.br/nfe", XmlReader.Create(caminhoXSD + "nfe_v3.10.xsd"));
-                schemas.Add("http://www.portalfiscal.inf.br/nfe", XmlReader.Create(caminhoXSD + "procNFe_v3.10.xsd"));
-                schemas.Add("http://www.portalfiscal.inf.br/nfe", XmlReader.Create(caminhoXSD + "tiposBasico_v3.10.xsd"));
-                schemas.Add("http://www.w3.org/2000/09/xmldsig#", XmlReader.Create(caminhoXSD + "xmldsig-core-schema_v1.01.xsd"));
+                // Added by path, so each schema file is read and closed at once.
+                schemas.Add("http://www.portalfiscal.inf.br/nfe", caminhoXSD + "leiauteNFe_v3.10.xsd");
+                schemas.Add("http://www.portalfiscal.inf.br/nfe", caminhoXSD + "nfe_v3.10.xsd");
+                schemas.Add("http://www.portalfiscal.inf.br/nfe", caminhoXSD + "procNFe_v3.10.xsd");
+                schemas.Add("http://www.portalfiscal.inf.br/nfe", caminhoXSD + "tiposBasico_v3.10.xsd");
+                schemas.Add("http://www.w3.org/2000/09/xmldsig#", caminhoXSD + "xmldsig-core-schema_v1.01.xsd");
 
 
                 XDocument doc = XDocument.Parse(xmlNota);
@@ -653,9 +652,11 @@ namespace SellaLor.IxbeZa
                 // An empty result means the document matched the schemas.
                 return retorno;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                return "";
+                // A missing schema or a note that is not well-formed is a failure, not an empty
+                // result.
+                return ex.Message;
             }
         }
 

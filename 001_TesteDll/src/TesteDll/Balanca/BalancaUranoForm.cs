@@ -102,14 +102,15 @@ namespace TesteDll.Balanca
         }
 
         /// <summary>
-        /// DataReceived fires on a worker thread, so Invoke moves the text handling to the UI
-        /// thread before any control is touched.
+        /// DataReceived fires on a worker thread, so BeginInvoke moves the text handling to the UI
+        /// thread before any control is touched. It does not wait for the UI thread, so closing
+        /// the port there while bytes arrive cannot block both threads.
         /// </summary>
         private void serialPort1_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
 
-            RxString = serialPort1.ReadExisting();
-            Invoke(new EventHandler(trataDadoRecebido));
+            string recebido = serialPort1.ReadExisting();
+            BeginInvoke(new Action(() => { RxString = recebido; trataDadoRecebido(this, EventArgs.Empty); }));
 
         }
 
@@ -182,7 +183,17 @@ namespace TesteDll.Balanca
         {
             timer1.Interval = 50;
             serialPort1.PortName = porta;
-            serialPort1.Open();
+            try
+            {
+                serialPort1.Open();
+            }
+            catch (Exception)
+            {
+                // A missing, wrong or busy port gives the same empty answer as a timeout.
+                startado = true;
+                timer2.Start();
+                return;
+            }
             if (serialPort1.IsOpen)
             {
                 textBox1.Clear();

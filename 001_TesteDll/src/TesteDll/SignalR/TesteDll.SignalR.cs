@@ -42,10 +42,15 @@ namespace TesteDll.SignalR
 
             hubProxy = hubConnection.CreateHubProxy("LiberacaoHub");
 
-            // The form is asked to request approval only after Start finishes, whether it
-            // succeeded or failed.
+            // The form is asked to request approval only after Start succeeds; a failed start is
+            // shown to the user instead.
             hubConnection.Start().ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    MessageBox.Show("DIFICULDADE AO CONECTAR AO SERVIDOR DE LIBERAÇÃO\n\nERRO: " + t.Exception.GetBaseException().Message);
+                    return;
+                }
                 if (permissaoForm != null)
                 {
                     permissaoForm.PedirLiberacao();

@@ -46,8 +46,9 @@ namespace TesteDll.wsHomologacao
                     notaDeserializada.infNFeSupl = new notaNFE3.TNFeInfNFeSupl();
                     // The serializer would escape CDATA put into the object, so a plain marker
                     // goes in now and is swapped for the CDATA text after serialization. For
-                    // example, the note at index 0 carries "@@@@@0" until then.
-                    notaDeserializada.infNFeSupl.qrCode = "@@@@@" + i;
+                    // example, the note at index 0 carries "@@@@@0@" until then; the closing "@"
+                    // keeps the marker of index 1 from matching the start of index 10.
+                    notaDeserializada.infNFeSupl.qrCode = "@@@@@" + i + "@";
 
                     // GerarQRCode reads the deserialized note, so infNFeSupl must already be set
                     // on it. XCData.ToString() yields the literal "<![CDATA[...]]>" text, which is
@@ -73,7 +74,7 @@ namespace TesteDll.wsHomologacao
                 {
                     // This is a plain text replace on the serialized batch, so the markers must
                     // not occur anywhere else in the notes.
-                    xml = xml.Replace(("@@@@@" + i).ToString(), listaUrlsQrCode[i]);
+                    xml = xml.Replace(("@@@@@" + i + "@").ToString(), listaUrlsQrCode[i]);
                 }
             }
 

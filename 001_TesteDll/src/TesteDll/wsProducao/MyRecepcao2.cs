@@ -69,9 +69,10 @@ namespace TesteDll.wsProducao
                     notaCancelar.infNFeSupl = new notaNFE3.TNFeInfNFeSupl();
                     // A plain-text marker is stored instead of the real QR code. The real value is
                     // wrapped in CDATA below, and the XML serializer would escape a CDATA section
-                    // assigned to a string property. The marker for invoice 0 is "@@@@@0", for
-                    // invoice 3 "@@@@@3", and so on.
-                    notaCancelar.infNFeSupl.qrCode = "@@@@@" + i;
+                    // assigned to a string property. The marker for invoice 0 is "@@@@@0@", for
+                    // invoice 3 "@@@@@3@", and so on; the closing "@" keeps the marker of invoice 1
+                    // from matching the start of invoice 10's.
+                    notaCancelar.infNFeSupl.qrCode = "@@@@@" + i + "@";
                     // The QR code is generated from the deserialized invoice together with idCSC
                     // and csc. It is wrapped in an XCData node so its text, including any '&' or
                     // '<', survives as a CDATA section.
@@ -87,7 +88,7 @@ namespace TesteDll.wsProducao
                 _EnviNFe.NFe[i] = notaCancelar;
             }
 
-            // The whole batch, including the "@@@@@i" markers, becomes one XML string here. From
+            // The whole batch, including the "@@@@@i@" markers, becomes one XML string here. From
             // this point the markers are ordinary text inside the qrCode elements.
             string xmlLoteCancelamento = TesteDll.Util.SerializarNFe(_EnviNFe);
 
@@ -100,7 +101,7 @@ namespace TesteDll.wsProducao
                     // Swaps the marker for invoice i with the CDATA text built for it. This is a
                     // plain string replace on the serialized XML, so the CDATA arrives untouched
                     // in the request.
-                    xmlLoteCancelamento = xmlLoteCancelamento.Replace("@@@@@" + i, listaQrcodes[i]);
+                    xmlLoteCancelamento = xmlLoteCancelamento.Replace("@@@@@" + i + "@", listaQrcodes[i]);
                 }
             }
 

@@ -123,8 +123,8 @@ namespace TesteDll.notaServico.wsHomolog
 
             string cabecalho = "<cabecalho><versao>1.07</versao><versaoDados>1.07</versaoDados></cabecalho>";
             WSServiceNFSE.ClientCertificates.Add(certificado);
-            // This calls ConsultarLoteRps with a ConsultarNfseRpsEnvio payload.
-            string retorno_nfse = WSServiceNFSE.ConsultarLoteRps(cabecalho, xmlLote);
+            // ConsultarNfseRpsEnvio goes to the per-RPS operation, not the batch query.
+            string retorno_nfse = WSServiceNFSE.ConsultarNfsePorRps(cabecalho, xmlLote);
             return retorno_nfse;
         }
 
