@@ -43,6 +43,11 @@ namespace MonitorPrintMob
                 return;
             }
             var dialogResult = SelecionaDiretorio();
+            // Cancelar a seleção mantém a pasta configurada
+            if (dialogResult == null)
+            {
+                return;
+            }
             Properties.Settings.Default.caminhoMonitorar = dialogResult;
             Properties.Settings.Default.Save();
         }
@@ -217,6 +222,8 @@ namespace MonitorPrintMob
                 this.txtInfo.Text = "Verificando...";
                 var dI = DateTime.Now;
                 var response = await client.GetAsync($"api/Dic/GetFormaPag?skip=0&take=3");
+                // Uma resposta de erro do servidor também é dificuldade
+                response.EnsureSuccessStatusCode();
                 var dF = DateTime.Now;
 
                 this.txtInfo.Foreground = new SolidColorBrush(Colors.Green);
@@ -263,26 +270,34 @@ namespace MonitorPrintMob
         private void OnChanged(object source, FileSystemEventArgs e)
         {            
             Imprimir(e);
-            if(Properties.Settings.Default.segundaVia || Properties.Settings.Default.segundaViaCozinha)
+            // Um arquivo HTML só é aberto: não tem segunda via
+            if(Path.GetExtension(e.FullPath) != ".html" && (Properties.Settings.Default.segundaVia || Properties.Settings.Default.segundaViaCozinha))
             {
-                var data = File.ReadAllText(e.FullPath);
-                var dados = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(data);
-                foreach (var item in dados)
+                try
                 {
-                    if (item.cozinha && Properties.Settings.Default.segundaViaCozinha)
+                    var data = File.ReadAllText(e.FullPath);
+                    var dados = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(data);
+                    foreach (var item in dados)
                     {
-                        ImprimirSegundaVia(e);
+                        if (item.cozinha && Properties.Settings.Default.segundaViaCozinha)
+                        {
+                            ImprimirSegundaVia(e);
+                        }
+                        else if(!item.cozinha && Properties.Settings.Default.segundaVia)
+                        {
+                            ImprimirSegundaVia(e);
+                        }
+                        break;
                     }
-                    else if(!item.cozinha && Properties.Settings.Default.segundaVia)
-                    {
-                        ImprimirSegundaVia(e);
-                    }
-                    break;
+                }
+                catch (Exception)
+                {
+                    // O arquivo que não se lê como lista já ficou anotado pela falha em Imprimir
                 }
             }
         }
         
-        private void ImprimirSegundaVia(FileSystemEventArgs e)
+        private void ImprimirSegundaVia(FileSystemEventArgs e, int tentativa = 1, int impressos = 0)
         {
             try
             {
@@ -291,7 +306,7 @@ namespace MonitorPrintMob
                 Thread.Sleep(s);
                 var data = File.ReadAllText(e.FullPath);
                 var dados = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(data);
-                foreach (var item in dados)
+                foreach (var item in dados.Skip(impressos))
                 {
                     item.texto = "*** SEGUNDA VIA ***\n\n" + item.texto;
                     //Check for a new printer file
@@ -309,6 +324,7 @@ namespace MonitorPrintMob
                     {
                         Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
                     }
+                    impressos++;
                 }
                 try
                 {
@@ -326,15 +342,21 @@ namespace MonitorPrintMob
             }
             catch (Exception exa)
             {
+                // A nova tentativa continua depois dos itens já impressos; na última, desiste
+                if (tentativa >= TentativasImpressao)
+                {
+                    this.Dispatcher.Invoke(LogFalha);
+                    return;
+                }
                 this.Dispatcher.Invoke(LogErro);
                 System.Threading.Thread.Sleep(200);
-                ImprimirSegundaVia(e);
+                ImprimirSegundaVia(e, tentativa + 1, impressos);
             }
 
         }
 
 
-        private void Imprimir(FileSystemEventArgs e)
+        private void Imprimir(FileSystemEventArgs e, int tentativa = 1, int impressos = 0)
         {
             try
             {
@@ -349,7 +371,7 @@ namespace MonitorPrintMob
                 Thread.Sleep(s);
                 var data = File.ReadAllText(e.FullPath);
                 var dados = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(data);
-                foreach (var item in dados)
+                foreach (var item in dados.Skip(impressos))
                 {
                     if (item.cozinha)
                     {
@@ -359,6 +381,7 @@ namespace MonitorPrintMob
                     {
                         Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
                     }
+                    impressos++;
                 }
 
                 try
@@ -380,16 +403,30 @@ namespace MonitorPrintMob
             }
             catch (Exception e1)
             {
+                // A nova tentativa continua depois dos itens já impressos; na última, desiste
+                if (tentativa >= TentativasImpressao)
+                {
+                    this.Dispatcher.Invoke(LogFalha);
+                    return;
+                }
                 this.Dispatcher.Invoke(LogErro);
                 System.Threading.Thread.Sleep(200);
-                Imprimir(e);
+                Imprimir(e, tentativa + 1, impressos);
             }
 
         }
 
+        // Tentativas de uma impressão antes de desistir dela
+        public const int TentativasImpressao = 10;
+
         public void LogErro()
         {
             listBox.Items.Add($"{DateTime.Now.ToString("dd/MM/yy HH:mm")} DIFICULDADE AO IMPRIMIR.TENTANDO NOVAMENTE...");
+        }
+
+        public void LogFalha()
+        {
+            listBox.Items.Add($"{DateTime.Now.ToString("dd/MM/yy HH:mm")} DIFICULDADE AO IMPRIMIR. IMPRESSÃO NÃO REALIZADA");
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace MonitorPrintMob.SignalR
 {
@@ -33,7 +34,14 @@ namespace MonitorPrintMob.SignalR
             hubConnection.TraceLevel = TraceLevels.All;
             hubConnection.Received += hubConnection_Received;
             hubProxy = hubConnection.CreateHubProxy(Properties.Settings.Default.hubName);
-            hubConnection.Start().ContinueWith(task => { });
+            // Sem conexão nada chega em tempo real: a falha fica anotada na lista
+            hubConnection.Start().ContinueWith(task =>
+            {
+                if (task.IsFaulted)
+                {
+                    mainWindow.Dispatcher.Invoke(() => mainWindow.listBox.Items.Add(DateTime.Now.ToString("dd/MM/yy HH:mm") + " DIFICULDADE AO CONECTAR AO SERVIDOR EM TEMPO REAL"));
+                }
+            });
         }
 
         void hubConnection_Received(string obj)
@@ -44,16 +52,23 @@ namespace MonitorPrintMob.SignalR
 
             Imprimir(b[0].ToString());
             // Segunda via como no monitor da pasta: o primeiro item diz se é da cozinha
-            foreach (var item in JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(b[0].ToString()))
+            try
             {
-                if (item.cozinha ? Properties.Settings.Default.segundaViaCozinha : Properties.Settings.Default.segundaVia)
+                foreach (var item in JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(b[0].ToString()))
                 {
-                    ImprimirSegundaVia(b[0].ToString());
+                    if (item.cozinha ? Properties.Settings.Default.segundaViaCozinha : Properties.Settings.Default.segundaVia)
+                    {
+                        ImprimirSegundaVia(b[0].ToString());
+                    }
+                    break;
                 }
-                break;
+            }
+            catch (Exception)
+            {
+                // A lista que não se lê já ficou anotada pela falha em Imprimir
             }
         }
-        private void ImprimirSegundaVia(string texto)
+        private void ImprimirSegundaVia(string texto, int tentativa = 1, int impressos = 0)
         {
             try
             {
@@ -61,7 +76,7 @@ namespace MonitorPrintMob.SignalR
                 Int32 randomTime = rnd.Next(100, 500);
                 System.Threading.Thread.Sleep(randomTime);
                 List<ImprimirTextoDado> lista = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(texto);
-                foreach (var item in lista)
+                foreach (var item in lista.Skip(impressos))
                 {
                     item.texto = "*** SEGUNDA VIA ***\n\n" + item.texto;
                     var actualdirectory = Directory.GetCurrentDirectory();
@@ -78,19 +93,25 @@ namespace MonitorPrintMob.SignalR
                     {
                         Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
                     }
-                    
+                    impressos++;
                 }
 
             }
             catch (Exception)
             {
+                // A nova tentativa continua depois dos itens já impressos; na última, desiste
+                if (tentativa >= MainWindow.TentativasImpressao)
+                {
+                    mainWindow.Dispatcher.Invoke(mainWindow.LogFalha);
+                    return;
+                }
                 mainWindow.Dispatcher.Invoke(LogErro);
                 System.Threading.Thread.Sleep(200);
-                ImprimirSegundaVia(texto);
+                ImprimirSegundaVia(texto, tentativa + 1, impressos);
             }
 
         }
-        private void Imprimir(string texto)
+        private void Imprimir(string texto, int tentativa = 1, int impressos = 0)
         {
             try
             {
@@ -98,7 +119,7 @@ namespace MonitorPrintMob.SignalR
                 Int32 randomTime = rnd.Next(100, 500);
                 System.Threading.Thread.Sleep(randomTime);
                 List<ImprimirTextoDado> lista = JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(texto);
-                foreach (var item in lista)
+                foreach (var item in lista.Skip(impressos))
                 {
                     if (item.cozinha)
                     {
@@ -108,15 +129,21 @@ namespace MonitorPrintMob.SignalR
                     {
                         Util.ImprimirTexto(item.texto, item.impNaoFiscais.IdModelo, item.impNaoFiscais.PortaCom, item.impNaoFiscais.TamFonte, item.impNaoFiscais.CaminhoImpressora, item.qrCode);
                     }
-                    
+                    impressos++;
                 }
 
             }
             catch (Exception)
             {
+                // A nova tentativa continua depois dos itens já impressos; na última, desiste
+                if (tentativa >= MainWindow.TentativasImpressao)
+                {
+                    mainWindow.Dispatcher.Invoke(mainWindow.LogFalha);
+                    return;
+                }
                 mainWindow.Dispatcher.Invoke(LogErro);
                 System.Threading.Thread.Sleep(200);
-                Imprimir(texto);
+                Imprimir(texto, tentativa + 1, impressos);
             }
 
         }
