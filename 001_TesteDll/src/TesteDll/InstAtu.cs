@@ -32,8 +32,8 @@ namespace TesteDll
             // separator.
             String atualizacao = local + "TesteDll.dll";
             // The codebase option records the file path in the registry. The call returns without
-            // waiting for regasm to finish.
-            System.Diagnostics.Process.Start(regasm, "/codebase /tlb \"" + atualizacao + "\"");
+            // waiting for regasm to finish; only the handle to the process is released.
+            System.Diagnostics.Process.Start(regasm, "/codebase /tlb \"" + atualizacao + "\"")?.Dispose();
         }
 
         public static void IniciarProcesso(String processo)

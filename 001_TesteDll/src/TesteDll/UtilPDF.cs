@@ -161,11 +161,15 @@ namespace TesteDll
             }
 
             string texto1 = texto;
+            // The text is filled with cor; the previous fill colour is restored afterwards.
+            cb.SaveState();
             cb.BeginText();
+            cb.SetColorFill(cor);
             cb.SetFontAndSize(FontFactory.GetFont(fonteN, tamanhoFonte, cor).BaseFont, tamanhoFonte);
             cb.SetTextMatrix(x, alturaPg - y - alt);
             cb.ShowText(texto1);
             cb.EndText();
+            cb.RestoreState();
         }
 
         public float TextoQ(float x, float y, float largura, string texto, string fonteE, int alinhamento, int tamanhoFonte, PdfContentByte cb)

@@ -875,8 +875,7 @@ namespace TesteDll
         }
 
         /// <summary>
-        /// The cor parameter is passed only to FontFactory.GetFont, and just the BaseFont is kept
-        /// from it. The text therefore uses the content byte's current fill colour, not cor.
+        /// The text is filled with cor; the previous fill colour is restored afterwards.
         /// </summary>
         public void TextoCor(float x, float y, string texto, int tamanhoFonte, string fonteN, BaseColor cor, PdfContentByte cb)
         {
@@ -887,11 +886,14 @@ namespace TesteDll
             if (linhas.Length > 1) { alturaLinha = alturaLinha * linhas.Length; }
 
             string textoReduzido = texto;
+            cb.SaveState();
             cb.BeginText();
+            cb.SetColorFill(cor);
             cb.SetFontAndSize(FontFactory.GetFont(fonteN, tamanhoFonte, cor).BaseFont, tamanhoFonte);
             cb.SetTextMatrix(x, this.alturaPg - y - alturaLinha);
             cb.ShowText(textoReduzido);
             cb.EndText();
+            cb.RestoreState();
         }
 
         /// <summary>
@@ -1057,6 +1059,10 @@ namespace TesteDll
                 }
 
                 float U1Start = 0;
+
+                // A fractional quantity expands to its next whole number of entries, so the rows
+                // are counted from the expanded list.
+                qTotEtiquetas = listaRepEtiquetas.Count;
 
                 // Number of rows, rounded up. For example, 10 labels give 2 full rows plus 1
                 // partial row, so 3 rows in all.
@@ -1366,6 +1372,9 @@ namespace TesteDll
 
 
                 float U1Start = 0;
+
+                // As above, the rows are counted from the expanded list.
+                qTotEtiquetas = listaRepEtiquetas.Count;
 
                 // Number of rows, rounded up. For example, 7 labels give 2 full rows plus 1
                 // partial row, so 3 rows in all.

@@ -69,6 +69,10 @@ namespace TesteDll.ImpressaoPDF
 
             try
             {
+                // An empty list would leave the opened document with no pages, and Close in the
+                // finally block would throw past this catch.
+                if (!listaObj.Any())
+                    throw new Exception("NADA PARA IMPRIMIR");
                 PdfWriter.GetInstance(document, new FileStream(nomeArquivo, FileMode.Create));
                 document.Open();
 
@@ -377,6 +381,9 @@ namespace TesteDll.ImpressaoPDF
 
             try
             {
+                // As in ImprimirDuplicata, an empty list is reported before the document opens.
+                if (!listaTexto.Any())
+                    throw new Exception("NADA PARA IMPRIMIR");
                 PdfWriter.GetInstance(document, new FileStream(nomeArquivo, FileMode.Create));
                 document.Open();
 
@@ -1023,8 +1030,8 @@ namespace TesteDll.ImpressaoPDF
             }
             else if (obj.tipo == 3 || obj.tipo == 4)
             {
-                // With no finished date the second row has only the seller cell, so it is left
-                // incomplete.
+                // With no finished date the second row has only the seller cell; CompleteRow
+                // below fills it so the seller is still printed.
                 if (obj.dataFinalizada.HasValue)
                 {
                     PdfPCell cell4d = new PdfPCell(new Phrase(obj.dataFinalizada.Value.ToString("dd/MM/yyyy HH:mm"), fontePrincTitulo));
@@ -1043,6 +1050,7 @@ namespace TesteDll.ImpressaoPDF
                 table.AddCell(cellOObs);
             }
 
+            table.CompleteRow();
             document.Add(table);
         }
 

@@ -118,7 +118,11 @@ namespace TesteDll.Print
                         // Doubling each newline prints every line with a blank line after it.
                         txtPagina = txtPagina.Replace("\n", "\n\n");
 
-                        e1.Graphics.DrawString(txtPagina, new Font("Courier New", 8), new SolidBrush(System.Drawing.Color.Black), 1, 1);
+                        using (Font fontePagina = new Font("Courier New", 8))
+                        using (SolidBrush pincel = new SolidBrush(System.Drawing.Color.Black))
+                        {
+                            e1.Graphics.DrawString(txtPagina, fontePagina, pincel, 1, 1);
+                        }
                     };
                     try
                     {
@@ -138,7 +142,11 @@ namespace TesteDll.Print
                     // not changed.
                     texto = "_\n\n_\n\n_\n\n_\n\n_\n\n_\n\n";
 
-                    e1.Graphics.DrawString(texto, new Font("Courier New", 8), new SolidBrush(System.Drawing.Color.Black), 1, 1);
+                    using (Font fontePagina = new Font("Courier New", 8))
+                    using (SolidBrush pincel = new SolidBrush(System.Drawing.Color.Black))
+                    {
+                        e1.Graphics.DrawString(texto, fontePagina, pincel, 1, 1);
+                    }
                 };
                 try
                 {
@@ -317,16 +325,17 @@ namespace TesteDll.Print
                     // Incrementa o contador de linhas.
                     contLinhas++;
                 }
-                // Linha is non-null only when the loop stopped on the line limit, which means more
-                // text remains. Note that the line already read at that point is not drawn.
-                if (Linha != null)
+                // The loop stops on the line limit before reading the next line, so more pages
+                // follow only while the reader still has text.
+                if (leitor.Peek() != -1)
 
-                    // Se a linha não for nula ouve mais página.
+                    // Se ainda houver texto ouve mais página.
                     e.HasMorePages = true;
                 else
                     // Caso contrário não ouve mais página.
                     e.HasMorePages = false;
                 myBrush.Dispose();
+                fonte.Dispose();
             }
             else if(impBematech)
             {
@@ -356,9 +365,9 @@ namespace TesteDll.Print
                     // Incrementa o contador de linhas.
                     contLinhas++;
                 }
-                // The QR code goes 9 units below the last line printed on this page, at a fixed
-                // 130x130. It is drawn on every page the handler prints.
-                if (!string.IsNullOrEmpty(qrCode))
+                // The QR code goes 9 units below the last line of the text, at a fixed 130x130,
+                // on the last page only.
+                if (!string.IsNullOrEmpty(qrCode) && leitor.Peek() == -1)
                 {
                     MessagingToolkit.QRCode.Codec.QRCodeEncoder qrEnc = new MessagingToolkit.QRCode.Codec.QRCodeEncoder()
                     {
@@ -375,15 +384,17 @@ namespace TesteDll.Print
                     posicaoY = Y + contLinhas * fonte.GetHeight(e.Graphics);
                     posicaoY += 9;
                     e.Graphics.DrawImage(image, 70, Convert.ToInt32(posicaoY), 130, 130);
+                    image.Dispose();
                 }
-                if (Linha != null)
+                if (leitor.Peek() != -1)
 
-                    // Se a linha não for nula ouve mais página.
+                    // Se ainda houver texto ouve mais página.
                     e.HasMorePages = true;
                 else
                     // Caso contrário não ouve mais página.
                     e.HasMorePages = false;
                 myBrush.Dispose();
+                fonte.Dispose();
 
             }
             else
@@ -416,7 +427,8 @@ namespace TesteDll.Print
                     // Incrementa o contador de linhas.
                     contLinhas++;
                 }
-                if (!string.IsNullOrEmpty(qrCode))
+                // Como acima, o QR code só vai na última página.
+                if (!string.IsNullOrEmpty(qrCode) && leitor.Peek() == -1)
                 {
                     MessagingToolkit.QRCode.Codec.QRCodeEncoder qrEnc = new MessagingToolkit.QRCode.Codec.QRCodeEncoder()
                         {
@@ -433,14 +445,16 @@ namespace TesteDll.Print
                     posicaoYQuebra = posicaoY + contLinhas * fonte.GetHeight(e.Graphics);
                     posicaoYQuebra += 9;
                     e.Graphics.DrawImage(image, 70, Convert.ToInt32(posicaoYQuebra), 130, 130);
+                    image.Dispose();
                 }
-                if (Linha != null)
-                    // Se a linha não for nula ouve mais página.
+                if (leitor.Peek() != -1)
+                    // Se ainda houver texto ouve mais página.
                     e.HasMorePages = true;
                 else
                     // Caso contrário não ouve mais página.
                     e.HasMorePages = false;
                 myBrush.Dispose();
+                fonte.Dispose();
             }
         }
 

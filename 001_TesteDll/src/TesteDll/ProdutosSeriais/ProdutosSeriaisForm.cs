@@ -22,6 +22,8 @@ namespace TesteDll.ProdutosSeriais
         decimal quantidade = 0;
         decimal incluidos = 0;
         SQLite.SQLiteConnection conn = null;
+        // Set when the form opened dados.db itself, so it is the form that closes it.
+        bool conexaoPropria = false;
 
         public ProdutosSeriaisForm()
         {
@@ -61,6 +63,7 @@ namespace TesteDll.ProdutosSeriais
                 if (conn == null)
                 {
                     conn = new SQLite.SQLiteConnection(pasta, false);
+                    conexaoPropria = true;
                 }
 
                 // CreateTable runs on every search, so a new database file still yields an empty
@@ -211,6 +214,21 @@ namespace TesteDll.ProdutosSeriais
 
         private void btnCancelar_Click(object sender, EventArgs e)
         {
+        }
+
+        /// <summary>
+        /// A connection the form opened itself is closed with the form; the next search opens it
+        /// again. A connection passed in by the caller stays open.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (conexaoPropria)
+            {
+                conn.Close();
+                conn = null;
+                conexaoPropria = false;
+            }
+            base.OnFormClosed(e);
         }
     }
 }
