@@ -194,15 +194,23 @@ namespace Testes
             Assert.Equal(qrCodes, Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
 
             antes = Impressoras.Pdfs();
-            using (PrintNFCEForm form = new PrintNFCEForm(notas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), null))
-            {
-                form.ImprimirDireto();
-            }
-            Assert.Equal(qrCodes, Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
-
-            antes = Impressoras.Pdfs();
             new ImpressaoNova().ImprimirNota59SAT(notas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), null);
             Assert.Equal(qrCodes.Concat(notas.Select(n => n.Chave_acesso_TRIM)).OrderBy(t => t), Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
+
+            // Na PrintNFCEForm, com a logo de cada nota, por muitas páginas; numa linha própria,
+            // para que uma impressão que não termina falhe em vez de parar o teste
+            List<ImpresaoNFeCab> muitas = Notas(24);
+            antes = Impressoras.Pdfs();
+            Thread impressao = new Thread(() =>
+            {
+                using (PrintNFCEForm form = new PrintNFCEForm(muitas, new List<DuplicatasNFeCAB>(), new List<ProdutosNFeCAB>(), Logo()))
+                {
+                    form.ImprimirDireto();
+                }
+            }) { IsBackground = true };
+            impressao.Start();
+            Assert.True(impressao.Join(TimeSpan.FromSeconds(120)), "a impressão não terminou");
+            Assert.Equal(muitas.Select(n => n.qrCode).OrderBy(t => t), Impressoras.CodigosDaPagina(Impressoras.NovosPdfs(antes, 1).Single(), true));
         }
 
         [Fact]
@@ -226,11 +234,8 @@ namespace Testes
             Assert.Empty(Impressoras.Pdfs().Except(pdfs));
         }
 
-        [Fact]
-        public void PreviaDaNFCeMostraOCupomComALogo()
+        private static byte[] Logo()
         {
-            Impressoras.NovaPasta();
-            byte[] logo;
             using (Bitmap vermelha = new Bitmap(90, 40))
             using (MemoryStream ms = new MemoryStream())
             {
@@ -239,10 +244,16 @@ namespace Testes
                     g.Clear(Color.Red);
                 }
                 vermelha.Save(ms, ImageFormat.Png);
-                logo = ms.ToArray();
+                return ms.ToArray();
             }
+        }
 
-            using (PrintNFCEForm form = new PrintNFCEForm(Nota(), new List<DuplicatasNFeCAB>(), Produtos(3), logo))
+        [Fact]
+        public void PreviaDaNFCeMostraOCupomComALogo()
+        {
+            Impressoras.NovaPasta();
+
+            using (PrintNFCEForm form = new PrintNFCEForm(Nota(), new List<DuplicatasNFeCAB>(), Produtos(3), Logo()))
             {
                 form.Show();
                 PrintPreviewControl previa = form.Controls.OfType<PrintPreviewControl>().Single();

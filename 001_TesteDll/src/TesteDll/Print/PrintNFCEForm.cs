@@ -469,17 +469,22 @@ namespace TesteDll.Print
                         produtosNota.Add(transf);
                 }
 
-                // The logo is drawn at the current position without a page check, and four rows
-                // are reserved for it by advancing both counters.
+                // The logo is drawn at the next row without a page check, and four rows are
+                // reserved for it. Like a text line, a replayed page only counts a logo already
+                // printed, so skipped rows do not pile up at the top of later pages.
                 if (this.logoMarca != null)
                 {
                     MemoryStream ms = new MemoryStream(this.logoMarca);
                     Image image = Image.FromStream(ms) as System.Drawing.Image;
 
-                    e.Graphics.DrawImage(image, 100, Convert.ToInt32(yPosicao), 90, 40);
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
+                    {
+                        yPosicao = margemSuperior + (contador * (fonteImpressao2.GetHeight(e.Graphics)));
+                        e.Graphics.DrawImage(image, 100, Convert.ToInt32(yPosicao), 90, 40);
+                        contador += 4;
+                    }
                     image.Dispose();
                     ms.Dispose();
-                    contador += 4;
                     contadorGeral += 4;
                 }
 
