@@ -469,6 +469,28 @@ namespace TesteDll
             return true;
         }
 
+        /// <summary>
+        /// Draws a code image at y and counts it as one row, under the same paging rules as the
+        /// text lines: false when it does not fit on this page, and a replayed page only counts
+        /// an image already printed. The image is disposed either way.
+        /// </summary>
+        private bool ImprimirImagem(Image imagem, int x, float y, int largura, int altura, PrintPageEventArgs e)
+        {
+            using (imagem)
+            {
+                // é necessario imprimir outra pagina: a imagem não cabe nesta
+                if (y + altura > alturaPagina) return false;
+
+                if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                {
+                    e.Graphics.DrawImage(imagem, x, Convert.ToInt32(y), largura, altura);
+                    contador++;
+                }
+                contadorGeral++;
+                return true;
+            }
+        }
+
         #region METODOS DE IMPRESSÃO DA NFCE
 
         /// <summary>
@@ -762,23 +784,9 @@ namespace TesteDll
                     // Moves the image 9 units below the current row, so it clears the preceding
                     // text line.
                     yPosicao = yPosicao + 9;
-
-                    // é necessario imprimir outra pagina: o código não cabe nesta
-                    if (yPosicao + 130 > alturaPagina)
-                    {
-                        image.Dispose();
+                    //codigo centralizado, ja subtraindo o 70 e 130
+                    if (!ImprimirImagem(image, 70, yPosicao, 130, 130, e))
                         return false;
-                    }
-
-                    // On a replayed page a code already printed is skipped, like the text lines.
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
-                    {
-                        //codigo centralizado, ja subtraindo o 70 e 130
-                        e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
-                        contador++;
-                    }
-                    contadorGeral++;
-                    image.Dispose();
                 }
 
                 if (!string.IsNullOrEmpty(cb.protocolo))
@@ -1043,23 +1051,10 @@ namespace TesteDll
                 Image bmp = code128.CreateDrawingImage(Color.Black, Color.White);
                 yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                 yPosicao = yPosicao;
-
-                // é necessario imprimir outra pagina: o código de barras não cabe nesta
-                if (yPosicao + 25 > alturaPagina)
-                {
-                    bmp.Dispose();
-                    return false;
-                }
-
                 // Drawn at x 20, 250 wide and 25 high, starting at the current row. The QR code
-                // below accounts for those 25 units. A replayed page skips a code already printed.
-                if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
-                {
-                    e.Graphics.DrawImage(bmp, 20, Convert.ToInt32(yPosicao), 250, 25);
-                    contador++;
-                }
-                contadorGeral++;
-                bmp.Dispose();
+                // below accounts for those 25 units.
+                if (!ImprimirImagem(bmp, 20, yPosicao, 250, 25, e))
+                    return false;
 
                 if (!string.IsNullOrEmpty(cb.qrCode))
                 {
@@ -1078,22 +1073,9 @@ namespace TesteDll
                     yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                     // Starts the QR code 25 units lower to clear the barcode drawn just above.
                     yPosicao = yPosicao + 25; //tamanho do código de barras é 25
-
-                    // é necessario imprimir outra pagina: o código não cabe nesta
-                    if (yPosicao + 130 > alturaPagina)
-                    {
-                        image.Dispose();
+                    //codigo centralizado, ja subtraindo o 70 e 130
+                    if (!ImprimirImagem(image, 70, yPosicao, 130, 130, e))
                         return false;
-                    }
-
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
-                    {
-                        //codigo centralizado, ja subtraindo o 70 e 130
-                        e.Graphics.DrawImage(image, 70, Convert.ToInt32(yPosicao), 130, 130);
-                        contador++;
-                    }
-                    contadorGeral++;
-                    image.Dispose();
                 }
 
             } // end foreach
