@@ -58,16 +58,16 @@ namespace TesteDll
             // that corner. The page-break limit still uses MarginBounds.Height.
             pd.OriginAtMargins = false;
 
-            string rawSettings = "";
-            var currDirr = Directory.GetCurrentDirectory();
-            if (currDirr != null)
+            string impNaoFiscal = "";
+            var diretorioAtual = Directory.GetCurrentDirectory();
+            if (diretorioAtual != null)
             {
                 // impNaoFiscal.txt in the working directory is read with its exact content. A
                 // trailing newline or space becomes part of the value, so it would match none of
                 // the keywords below and would be used as a printer name.
-                if (File.Exists(currDirr + @"\impNaoFiscal.txt"))
+                if (File.Exists(diretorioAtual + @"\impNaoFiscal.txt"))
                 {
-                    rawSettings = File.ReadAllText(currDirr + @"\impNaoFiscal.txt");
+                    impNaoFiscal = File.ReadAllText(diretorioAtual + @"\impNaoFiscal.txt");
                 }
             }
 
@@ -75,7 +75,7 @@ namespace TesteDll
             // and showing it, so it can be pasted into the file. Nothing is printed in this
             // branch. Clipboard.SetText needs an STA thread, as Windows Forms code normally runs
             // on.
-            if (rawSettings == "show" || rawSettings == "fala" || rawSettings == "mostra" || rawSettings == "true")
+            if (impNaoFiscal == "show" || impNaoFiscal == "fala" || impNaoFiscal == "mostra" || impNaoFiscal == "true")
             {
                 Clipboard.SetText(pd.PrinterSettings.PrinterName);
                 MessageBox.Show("NOME DA IMPRESSORA PADRÃO É <" + pd.PrinterSettings.PrinterName + ">");
@@ -88,9 +88,9 @@ namespace TesteDll
 
                 // Any other non-empty content is taken as the printer name. With no file, or an
                 // empty one, the system default printer is used.
-                if (!string.IsNullOrEmpty(rawSettings))
+                if (!string.IsNullOrEmpty(impNaoFiscal))
                 {
-                    pd.PrinterSettings.PrinterName = rawSettings;
+                    pd.PrinterSettings.PrinterName = impNaoFiscal;
                 }
 
                 // Runs synchronously and raises PrintPage for every page before returning.
@@ -112,17 +112,17 @@ namespace TesteDll
             mCaneta = new SolidBrush(Color.Black);
             pd.OriginAtMargins = false;
 
-            string rawSettings = "";
-            var currDirr = Directory.GetCurrentDirectory();
-            if (currDirr != null)
+            string impNaoFiscal = "";
+            var diretorioAtual = Directory.GetCurrentDirectory();
+            if (diretorioAtual != null)
             {
-                if (File.Exists(currDirr + @"\impNaoFiscal.txt"))
+                if (File.Exists(diretorioAtual + @"\impNaoFiscal.txt"))
                 {
-                    rawSettings = File.ReadAllText(currDirr + @"\impNaoFiscal.txt");
+                    impNaoFiscal = File.ReadAllText(diretorioAtual + @"\impNaoFiscal.txt");
                 }
             }
 
-            if (rawSettings == "show" || rawSettings == "fala" || rawSettings == "mostra" || rawSettings == "true")
+            if (impNaoFiscal == "show" || impNaoFiscal == "fala" || impNaoFiscal == "mostra" || impNaoFiscal == "true")
             {
                 Clipboard.SetText(pd.PrinterSettings.PrinterName);
                 MessageBox.Show("NOME DA IMPRESSORA PADRÃO É <" + pd.PrinterSettings.PrinterName + ">");
@@ -133,9 +133,9 @@ namespace TesteDll
 
                 pd.PrintPage += new PrintPageEventHandler(PrintDocSAT_PrintPage);
 
-                if (!string.IsNullOrEmpty(rawSettings))
+                if (!string.IsNullOrEmpty(impNaoFiscal))
                 {
-                    pd.PrinterSettings.PrinterName = rawSettings;
+                    pd.PrinterSettings.PrinterName = impNaoFiscal;
                 }
 
                 pd.Print();
@@ -156,17 +156,17 @@ namespace TesteDll
                 str = texto;
             }
 
-            int Size = (str.Length);
+            int tamanho = str.Length;
             if (tamLinha == 0)
             {
                 tamLinha = tamanhoLinha;
             }
 
-            // For text longer than the line, the half-difference is negative and Totl is below the
+            // For text longer than the line, the half-difference is negative and total is below the
             // text length. PadLeft then returns the text unchanged, and the wrapping in
             // ImprimirTexto cuts it.
-            int Totl = (Size + Convert.ToInt32((tamLinha - Size) / 2));
-            return str.PadLeft(Totl, ' ');
+            int total = tamanho + (tamLinha - tamanho) / 2;
+            return str.PadLeft(total, ' ');
         }
 
         /// <summary>
@@ -182,11 +182,11 @@ namespace TesteDll
                 tamLn = tamanhoLinha;
             }
 
-            // If the left text is longer than the line, Totl is held at 0 and the right text follows
+            // If the left text is longer than the line, total is held at 0 and the right text follows
             // it directly. If the two texts together are longer than the line, the result is
             // longer than tamLn and gets wrapped when printed.
-            int Totl = Math.Max(tamLn - textoEsq.Length, 0);
-            str += textoDir.PadLeft(Totl, ' ');
+            int total = Math.Max(tamLn - textoEsq.Length, 0);
+            str += textoDir.PadLeft(total, ' ');
             return str;
         }
 
@@ -208,8 +208,8 @@ namespace TesteDll
                 // 0-54, 55-109 and 110-119.
                 if (linha.Length > tamanhoLinha2)
                 {
-                    int qtLinhas = Convert.ToInt32(linha.Length / tamanhoLinha2);
-                    int sobraLinha = (linha.Length % tamanhoLinha2);
+                    int qtLinhas = linha.Length / tamanhoLinha2;
+                    int sobraLinha = linha.Length % tamanhoLinha2;
 
                     for (int ii = 0; ii < qtLinhas; ii++)
                     {
@@ -225,7 +225,7 @@ namespace TesteDll
                         // the point where the previous page stopped. Lines before that point are
                         // counted in contadorGeral but do not advance contador, so they take no
                         // vertical space.
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha2, tamanhoLinha2), fonteImpressao1, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -241,7 +241,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha2, sobraLinha), fonteImpressao1, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -256,7 +256,7 @@ namespace TesteDll
                     // é necessario imprimir outra pagina
                     if (yPosicao > alturaPagina) return false;
 
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(linha, fonteImpressao1, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                         contador++;
@@ -281,8 +281,8 @@ namespace TesteDll
             {
                 if (linha.Length > tamanhoLinha3)
                 {
-                    int qtLinhas = Convert.ToInt32(linha.Length / tamanhoLinha3);
-                    int sobraLinha = (linha.Length % tamanhoLinha3);
+                    int qtLinhas = linha.Length / tamanhoLinha3;
+                    int sobraLinha = linha.Length % tamanhoLinha3;
 
                     for (int ii = 0; ii < qtLinhas; ii++)
                     {
@@ -291,7 +291,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha3, tamanhoLinha3), fonteImpressao3, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -307,7 +307,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha3, sobraLinha), fonteImpressao3, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -322,7 +322,7 @@ namespace TesteDll
                     // é necessario imprimir outra pagina
                     if (yPosicao > alturaPagina) return false;
 
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(linha, fonteImpressao3, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                         contador++;
@@ -348,8 +348,8 @@ namespace TesteDll
             {
                 if (linha.Length > tamanhoLinha)
                 {
-                    int qtLinhas = Convert.ToInt32(linha.Length / tamanhoLinha);
-                    int sobraLinha = (linha.Length % tamanhoLinha);
+                    int qtLinhas = linha.Length / tamanhoLinha;
+                    int sobraLinha = linha.Length % tamanhoLinha;
 
                     for (int ii = 0; ii < qtLinhas; ii++)
                     {
@@ -358,7 +358,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha, tamanhoLinha), fonteImpressao2, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -374,7 +374,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha, sobraLinha), fonteImpressao2, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -389,7 +389,7 @@ namespace TesteDll
                     // é necessario imprimir outra pagina
                     if (yPosicao > alturaPagina) return false;
 
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(linha, fonteImpressao2, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                         contador++;
@@ -416,8 +416,8 @@ namespace TesteDll
             {
                 if (linha.Length > tamanhoLinha4)
                 {
-                    int qtLinhas = Convert.ToInt32(linha.Length / tamanhoLinha4);
-                    int sobraLinha = (linha.Length % tamanhoLinha4);
+                    int qtLinhas = linha.Length / tamanhoLinha4;
+                    int sobraLinha = linha.Length % tamanhoLinha4;
 
                     for (int ii = 0; ii < qtLinhas; ii++)
                     {
@@ -426,7 +426,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(ii * tamanhoLinha4, tamanhoLinha4), fonteImpressao4, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -442,7 +442,7 @@ namespace TesteDll
                         // é necessario imprimir outra pagina
                         if (yPosicao > alturaPagina) return false;
 
-                        if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                        if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         {
                             e.Graphics.DrawString(linha.Substring(qtLinhas * tamanhoLinha4, sobraLinha), fonteImpressao4, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                             contador++;
@@ -457,7 +457,7 @@ namespace TesteDll
                     // é necessario imprimir outra pagina
                     if (yPosicao > alturaPagina) return false;
 
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
                         e.Graphics.DrawString(linha, fonteImpressao4, mCaneta, margemEsquerda, yPosicao, new StringFormat());
                         contador++;
@@ -481,7 +481,7 @@ namespace TesteDll
                 // é necessario imprimir outra pagina: a imagem não cabe nesta
                 if (y + altura > alturaPagina) return false;
 
-                if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                 {
                     e.Graphics.DrawImage(imagem, x, Convert.ToInt32(y), largura, altura);
                     contador++;
@@ -569,24 +569,23 @@ namespace TesteDll
                 if (cb.tipoDANFE != 5)
                 {
                     ImprimirTexto2(LINHA, e);
-                    string tt = "Código Descrição  Qtde Und. Vl.Unit Total";
-                    ImprimirTexto2(tt, e);
+                    string titulo = "Código Descrição  Qtde Und. Vl.Unit Total";
+                    ImprimirTexto2(titulo, e);
                     ImprimirTexto2(LINHA, e);
 
 
-                    foreach (ProdutosNFeCAB pd in prods)
+                    foreach (ProdutosNFeCAB prod in prods)
                     {
 
-                        decimal u = Convert.ToDecimal(pd.Quantidade);
-                        string item = Convert.ToInt32(pd.item).ToString("000");
-                        string primeira_Linha = pd.Cod_Prod + " " + pd.Desc_Prod;
-                        string segunda_linha = pd.Quantidade + "  " + pd.Unidade + " X " + pd.ValUnit;
+                        decimal quantidade = Convert.ToDecimal(prod.Quantidade);
+                        string primeira_Linha = prod.Cod_Prod + " " + prod.Desc_Prod;
+                        string segunda_linha = prod.Quantidade + "  " + prod.Unidade + " X " + prod.ValUnit;
 
                         if (!ImprimirTexto2(primeira_Linha, e))
                         {
                             return false;
                         }
-                        if (!ImprimirTexto2(TextoEsquerdaDireita(segunda_linha, pd.ValTotal.ToString("c2")), e))
+                        if (!ImprimirTexto2(TextoEsquerdaDireita(segunda_linha, prod.ValTotal.ToString("c2")), e))
                         {
                             return false;
                         }
@@ -598,7 +597,7 @@ namespace TesteDll
                 // Sums the quant field of this note's products, not the Quantidade text printed per
                 // item.
                 decimal TotalGeral = prods.Sum(it => it.quant);
-                if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", ((decimal)TotalGeral).ToString()), e))
+                if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", TotalGeral.ToString()), e))
                     return false;
 
                 if (!ImprimirTexto2(TextoEsquerdaDireita("TOTAL DOS PRODUTOS", cb.totProd.ToString("c2")), e))
@@ -692,7 +691,7 @@ namespace TesteDll
                 int serie = Convert.ToInt32(Util.ExtraiNumeros(cb.Nr_serie1));
 
                 // If there is no issue date, the current time at printing is shown.
-                if (!ImprimirTexto1((("Número " + nota.ToString("000000000")) + " Série ") + serie.ToString("000") + " Emissão " + (cb.Data_emissao ?? DateTime.Now).ToString("dd/MM/yyyy HH:mm:ss"), e))
+                if (!ImprimirTexto1("Número " + nota.ToString("000000000") + " Série " + serie.ToString("000") + " Emissão " + (cb.Data_emissao ?? DateTime.Now).ToString("dd/MM/yyyy HH:mm:ss"), e))
                     return false;
 
                 //IMPRIME VIA DO CLIENTE
@@ -723,31 +722,31 @@ namespace TesteDll
                 // value prints only the name, with a leading space.
                 if (cb.comDestinatario)
                 {
-                    string di = "";
+                    string cliente = "";
 
                     if (cb.tipoDocCli == 1)
-                        di = "CNPJ: " + cb.Cpf_cnpj_cliente;
+                        cliente = "CNPJ: " + cb.Cpf_cnpj_cliente;
                     else if (cb.tipoDocCli == 2)
-                        di = "CPF: " + cb.Cpf_cnpj_cliente;
+                        cliente = "CPF: " + cb.Cpf_cnpj_cliente;
                     else if (cb.tipoDocCli == 3)
-                        di = "Id. Estrangeiro " + cb.Cpf_cnpj_cliente;
-                    di += " " + cb.NomeCliente;
-                    if (!ImprimirTexto2(CentralizaTexto(di), e))
+                        cliente = "Id. Estrangeiro " + cb.Cpf_cnpj_cliente;
+                    cliente += " " + cb.NomeCliente;
+                    if (!ImprimirTexto2(CentralizaTexto(cliente), e))
                         return false;
                     if (!string.IsNullOrEmpty(cb.Endereco_cli))
                     {
-                        string eend = cb.Endereco_cli;
+                        string endereco = cb.Endereco_cli;
                         if (!string.IsNullOrEmpty(cb.Cli_bairro))
                         {
-                            eend += ", " + cb.Cli_bairro;
+                            endereco += ", " + cb.Cli_bairro;
                         }
 
                         if (!string.IsNullOrEmpty(cb.MunicipioCli))
                         {
-                            eend += ", " + cb.MunicipioCli;
+                            endereco += ", " + cb.MunicipioCli;
                         }
 
-                        if (!ImprimirTexto2(CentralizaTexto(eend), e))
+                        if (!ImprimirTexto2(CentralizaTexto(endereco), e))
                             return false;
                     }
                 }
@@ -776,10 +775,7 @@ namespace TesteDll
                     qrCodeEncoder.QRCodeScale = 1;
                     qrCodeEncoder.QRCodeVersion = 0;
                     qrCodeEncoder.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.M;
-                    Image image;
-                    String qrcontent = cb.qrCode;
-
-                    image = qrCodeEncoder.Encode(qrcontent);
+                    Image image = qrCodeEncoder.Encode(cb.qrCode);
                     yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                     // Moves the image 9 units below the current row, so it clears the preceding
                     // text line.
@@ -794,7 +790,7 @@ namespace TesteDll
                     // Skips 10 rows so the protocol text prints below the QR code, which took only
                     // one row when drawn. On a replayed page the skipped rows are only counted, so
                     // the numbering stays the same without blank rows at the top.
-                    if (contadorMudaPagina == 0 || !(contadorGeral < contadorMudaPagina))
+                    if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                         contador = contador + 10;
                     contadorGeral = contadorGeral + 10;
                     if (!ImprimirTexto3("Protocolo de autorização: " + cb.protocolo, e))
@@ -877,20 +873,19 @@ namespace TesteDll
                 if (cb.tipoDANFE != 5)
                 {
                     ImprimirTexto2(LINHA, e);
-                    string tt = "Código Descrição  Qtde Und. Vl.Unit Total";
-                    ImprimirTexto2(tt, e);
+                    string titulo = "Código Descrição  Qtde Und. Vl.Unit Total";
+                    ImprimirTexto2(titulo, e);
                     ImprimirTexto2(LINHA, e);
-                    foreach (ProdutosNFeCAB pd in prods)
+                    foreach (ProdutosNFeCAB prod in prods)
                     {
-                        decimal u = Convert.ToDecimal(pd.Quantidade);
-                        string item = Convert.ToInt32(pd.item).ToString("000");
-                        string primeira_Linha = pd.Cod_Prod + " " + pd.Desc_Prod;
-                        string segunda_linha = pd.Quantidade + "  " + pd.Unidade + " X " + pd.ValUnit;
+                        decimal quantidade = Convert.ToDecimal(prod.Quantidade);
+                        string primeira_Linha = prod.Cod_Prod + " " + prod.Desc_Prod;
+                        string segunda_linha = prod.Quantidade + "  " + prod.Unidade + " X " + prod.ValUnit;
                         if (!ImprimirTexto2(primeira_Linha, e))
                         {
                             return false;
                         }
-                        if (!ImprimirTexto2(TextoEsquerdaDireita(segunda_linha, pd.ValTotal.ToString("c2")), e))
+                        if (!ImprimirTexto2(TextoEsquerdaDireita(segunda_linha, prod.ValTotal.ToString("c2")), e))
                         {
                             return false;
                         }
@@ -900,7 +895,7 @@ namespace TesteDll
                 if (!ImprimirTexto2(LINHA, e))
                     return false;
                 decimal TotalGeral = prods.Sum(it => it.quant);
-                if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", ((decimal)TotalGeral).ToString()), e))
+                if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS", TotalGeral.ToString()), e))
                     return false;
 
                 if (!ImprimirTexto2(TextoEsquerdaDireita("TOTAL DOS PRODUTOS", cb.totProd.ToString("c2")), e))
@@ -989,7 +984,7 @@ namespace TesteDll
 
 
                 // The leading spaces are part of the text and indent this line.
-                if (!ImprimirTexto1(("    Número SAT " + cb.numeroSAT + " Emissão " + (cb.Data_emissao ?? DateTime.Now).ToString("dd/MM/yyyy HH:mm:ss")), e))
+                if (!ImprimirTexto1("    Número SAT " + cb.numeroSAT + " Emissão " + (cb.Data_emissao ?? DateTime.Now).ToString("dd/MM/yyyy HH:mm:ss"), e))
                     return false;
 
                 if (!ImprimirTexto2(LINHA, e))
@@ -997,31 +992,31 @@ namespace TesteDll
 
                 if (cb.comDestinatario)
                 {
-                    string di = "";
+                    string cliente = "";
 
                     if (cb.tipoDocCli == 1)
-                        di = "CNPJ: " + cb.Cpf_cnpj_cliente;
+                        cliente = "CNPJ: " + cb.Cpf_cnpj_cliente;
                     else if (cb.tipoDocCli == 2)
-                        di = "CPF: " + cb.Cpf_cnpj_cliente;
+                        cliente = "CPF: " + cb.Cpf_cnpj_cliente;
                     else if (cb.tipoDocCli == 3)
-                        di = "Id. Estrangeiro " + cb.Cpf_cnpj_cliente;
-                    di += " " + cb.NomeCliente;
-                    if (!ImprimirTexto2(CentralizaTexto(di), e))
+                        cliente = "Id. Estrangeiro " + cb.Cpf_cnpj_cliente;
+                    cliente += " " + cb.NomeCliente;
+                    if (!ImprimirTexto2(CentralizaTexto(cliente), e))
                         return false;
                     if (!string.IsNullOrEmpty(cb.Endereco_cli))
                     {
-                        string eend = cb.Endereco_cli;
+                        string endereco = cb.Endereco_cli;
                         if (!string.IsNullOrEmpty(cb.Cli_bairro))
                         {
-                            eend += ", " + cb.Cli_bairro;
+                            endereco += ", " + cb.Cli_bairro;
                         }
 
                         if (!string.IsNullOrEmpty(cb.MunicipioCli))
                         {
-                            eend += ", " + cb.MunicipioCli;
+                            endereco += ", " + cb.MunicipioCli;
                         }
 
-                        if (!ImprimirTexto2(CentralizaTexto(eend), e))
+                        if (!ImprimirTexto2(CentralizaTexto(endereco), e))
                             return false;
                     }
                 }
@@ -1050,7 +1045,6 @@ namespace TesteDll
                 code128.Code = cb.Chave_acesso_TRIM;
                 Image bmp = code128.CreateDrawingImage(Color.Black, Color.White);
                 yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
-                yPosicao = yPosicao;
                 // Drawn at x 20, 250 wide and 25 high, starting at the current row. The QR code
                 // below accounts for those 25 units.
                 if (!ImprimirImagem(bmp, 20, yPosicao, 250, 25, e))
@@ -1066,10 +1060,7 @@ namespace TesteDll
                     qrCodeEncoder.QRCodeScale = 1;
                     qrCodeEncoder.QRCodeVersion = 0;
                     qrCodeEncoder.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.M;
-                    Image image;
-                    String qrcontent = cb.qrCode;
-
-                    image = qrCodeEncoder.Encode(qrcontent);
+                    Image image = qrCodeEncoder.Encode(cb.qrCode);
                     yPosicao = margemSuperior + (contador * fonteImpressao2.GetHeight(e.Graphics));
                     // Starts the QR code 25 units lower to clear the barcode drawn just above.
                     yPosicao = yPosicao + 25; //tamanho do código de barras é 25

@@ -73,9 +73,9 @@ namespace TesteDll.Print
                 leitor = new StringReader(texto);
                 printPreviewControl1.Document = this.printDocument1;
             }
-            catch (Exception Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show(" Erro : " + Exception.Message.ToString());
+                MessageBox.Show(" Erro : " + ex.Message.ToString());
             }
         }
 
@@ -136,7 +136,7 @@ namespace TesteDll.Print
             {
                 tamLinha = tamanhoLinha;
             }
-            int index = i + Convert.ToInt32((tamLinha - i) / 2);
+            int index = i + (tamLinha - i) / 2;
             return esp.PadLeft(index, ' ');
         }
 
@@ -166,17 +166,16 @@ namespace TesteDll.Print
         /// </summary>
         public bool ImprimirTexto1(string textoParam, PrintPageEventArgs e)
         {
-            string[] linhas = textoParam.Split((char)'\n');
+            string[] linhas = textoParam.Split('\n');
 
             foreach (var item in linhas)
             {
                 if (item.Length > tamanhoLinha2)
                 {
-                    
-                        // A line longer than the width is cut into fixed chunks with no word
-                        // wrapping; for example 120 characters at width 55 give two full chunks of
-                        // 55 and a remainder of 10.
-                        int total = Convert.ToInt32(item.Length / tamanhoLinha2);
+                    // A line longer than the width is cut into fixed chunks with no word
+                    // wrapping; for example 120 characters at width 55 give two full chunks of
+                    // 55 and a remainder of 10.
+                    int total = item.Length / tamanhoLinha2;
                     int menor = item.Length % tamanhoLinha2;
 
                     for (int i = 0; i < total; i++)
@@ -236,14 +235,14 @@ namespace TesteDll.Print
         /// </summary>
         public bool ImprimirTexto3(string textoParam, PrintPageEventArgs e)
         {
-            string[] linhas = textoParam.Split((char)'\n');
+            string[] linhas = textoParam.Split('\n');
 
             foreach (var item in linhas)
             {
                 if (item.Length > tamanhoLinha3)
                 {
 
-                    int total = Convert.ToInt32(item.Length / tamanhoLinha3);
+                    int total = item.Length / tamanhoLinha3;
                     int menor = item.Length % tamanhoLinha3;
 
                     for (int i = 0; i < total; i++)
@@ -297,14 +296,14 @@ namespace TesteDll.Print
         /// </summary>
         public bool ImprimirTexto4(string textoParam, PrintPageEventArgs e)
         {
-            string[] linhas = textoParam.Split((char)'\n');
+            string[] linhas = textoParam.Split('\n');
 
             foreach (var item in linhas)
             {
                 if (item.Length > tamanhoLinha4)
                 {
 
-                    int total = Convert.ToInt32(item.Length / tamanhoLinha4);
+                    int total = item.Length / tamanhoLinha4;
                     int menor = item.Length % tamanhoLinha4;
 
                     for (int i = 0; i < total; i++)
@@ -359,14 +358,14 @@ namespace TesteDll.Print
         /// </summary>
         public bool ImprimirTexto2(string textoParam, PrintPageEventArgs e)
         {
-            string[] linhas = textoParam.Split((char)'\n');
+            string[] linhas = textoParam.Split('\n');
 
             foreach (var item in linhas)
             {
                 if (item.Length > tamanhoLinha)
                 {
 
-                    int total = Convert.ToInt32(item.Length / tamanhoLinha);
+                    int total = item.Length / tamanhoLinha;
                     int menor = item.Length % tamanhoLinha;
 
                     for (int i = 0; i < total; i++)
@@ -463,10 +462,10 @@ namespace TesteDll.Print
             foreach (var cab in this.cabecalhos)
             {
                 List<ProdutosNFeCAB> produtosNota = new List<ProdutosNFeCAB>();
-                foreach (var transf in this.produtos)
+                foreach (var produto in this.produtos)
                 {
-                    if (transf.IdNota == cab.IdNota)
-                        produtosNota.Add(transf);
+                    if (produto.IdNota == cab.IdNota)
+                        produtosNota.Add(produto);
                 }
 
                 // The logo is drawn at the next row without a page check, and four rows are
@@ -475,7 +474,7 @@ namespace TesteDll.Print
                 if (this.logoMarca != null)
                 {
                     MemoryStream ms = new MemoryStream(this.logoMarca);
-                    Image image = Image.FromStream(ms) as System.Drawing.Image;
+                    Image image = Image.FromStream(ms);
 
                     if (contadorMudaPagina == 0 || contadorGeral >= contadorMudaPagina)
                     {
@@ -518,9 +517,7 @@ namespace TesteDll.Print
                     foreach (var prod in produtosNota)
                     {
                         string quantVal = "";
-                        decimal intQuant = Convert.ToDecimal(prod.Quantidade);
-                       
-                        string item = Convert.ToInt32(prod.item).ToString("000");
+                        decimal quantidade = Convert.ToDecimal(prod.Quantidade);
                         string desc = prod.Cod_Prod + " " + prod.Desc_Prod;
                         quantVal = prod.Quantidade + "  " + prod.Unidade + " X " + prod.ValUnit;
 
@@ -535,7 +532,7 @@ namespace TesteDll.Print
 
                 if (!ImprimirTexto2(lhn, e)) return false;
 
-                decimal quantit = (decimal)produtosNota.Sum(it => it.quant);
+                decimal quantit = produtosNota.Sum(it => it.quant);
 
                 if (!ImprimirTexto2(TextoEsquerdaDireita("QTD. TOTAL ITENS",quantit.ToString()), e)) return false;
                 if (!ImprimirTexto2(TextoEsquerdaDireita("TOTAL DOS PRODUTOS",cab.totProd.ToString("c2")), e)) return false;
@@ -737,9 +734,9 @@ namespace TesteDll.Print
                 printPreviewDialog.FormBorderStyle = FormBorderStyle.Fixed3D;
                 printPreviewDialog.ShowDialog();
             }
-            catch (Exception Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show(" Erro : " + Exception.Message.ToString());
+                MessageBox.Show(" Erro : " + ex.Message.ToString());
             }
         }
 
