@@ -328,7 +328,7 @@ namespace TesteDll
             //Imprimir as linhas
             string[] arquivo;
             Int32 retorno1 = 10;
-            arquivo = texto.Split(Convert.ToChar("\n"));
+            arquivo = texto.Split('\n');
 
             foreach (string linha in arquivo)
             {   
@@ -338,8 +338,8 @@ namespace TesteDll
                 if (linha.Length > 50)
                 {
                     
-                    Int32 qtd1 = Convert.ToInt32((linha.Length / 50));
-                    Int32 qtd2 = (linha.Length % 50);
+                    Int32 qtd1 = linha.Length / 50;
+                    Int32 qtd2 = linha.Length % 50;
 
                     for (int i = 0; i < qtd1; i++)
                     {
@@ -408,7 +408,7 @@ namespace TesteDll
 
             //Imprimir as linhas
             string[] arquivo;
-            arquivo = texto.Split(Convert.ToChar("\n"));
+            arquivo = texto.Split('\n');
 
             foreach (string linha in arquivo)
             {
@@ -417,8 +417,8 @@ namespace TesteDll
                 // 40 and a remainder of 15.
                 if (linha.Length > 40)
                 {
-                    int qtd1 = Convert.ToInt32((linha.Length / 40));
-                    Int32 qtd2 = (linha.Length % 40);
+                    int qtd1 = linha.Length / 40;
+                    Int32 qtd2 = linha.Length % 40;
 
                     for (int i = 0; i < qtd1; i++)
                     {

@@ -361,10 +361,9 @@ namespace TesteDll
             string hex = "";
             foreach (char c in asciiString)
             {
-                // The character code is converted to decimal text and then parsed back, so 'A'
-                // (65) becomes "41". Codes above 255 produce more than two hex digits.
-                int tmp = c;
-                hex += String.Format("{0:x2}", (uint)Convert.ToUInt32(tmp.ToString()));
+                // The character code is written in hex, so 'A' (65) becomes "41". Codes above 255
+                // produce more than two hex digits.
+                hex += String.Format("{0:x2}", (int)c);
             }
             return hex;
         }

@@ -83,11 +83,10 @@ namespace TesteDll.Print
             try
             {
                 // Separa o texto
-                String txt = texto;
-                string[] xLinhas = txt.Split('\n');
+                string[] xLinhas = texto.Split('\n');
 
                 // Calcula a quantidade de páginas
-                int nqPaginas = Convert.ToInt32(xLinhas.Length / 44);
+                int nqPaginas = xLinhas.Length / 44;
                 // Any leftover lines add one more page. Example: 90 lines gives 90/44 = 2,
                 // remainder 2, so 3 pages.
                 if (xLinhas.Length % 44 > 0)

@@ -57,23 +57,22 @@ namespace TesteDll.ProdutosSeriais
         /// </summary>
         void BuscarSerial()
         {
-            var pasta = Directory.GetCurrentDirectory() + @"\dados.db";
+            var arquivoBanco = Directory.GetCurrentDirectory() + @"\dados.db";
             try
             {
                 if (conn == null)
                 {
-                    conn = new SQLite.SQLiteConnection(pasta, false);
+                    conn = new SQLite.SQLiteConnection(arquivoBanco, false);
                     conexaoPropria = true;
                 }
 
                 // CreateTable runs on every search, so a new database file still yields an empty
                 // list instead of a missing-table error.
                 conn.CreateTable<ProdutosSeriaisLocal>();
-                SQLite.TableQuery<ProdutosSeriaisLocal> seriaisLocal = null;
-                seriaisLocal = (from it in conn.Table<ProdutosSeriaisLocal>()
-                                where it.idProdutos == idProduto && it.serial.Contains(txtBusca.Text)
-                                orderby it.serial
-                                select it);
+                var seriaisLocal = from it in conn.Table<ProdutosSeriaisLocal>()
+                                   where it.idProdutos == idProduto && it.serial.Contains(txtBusca.Text)
+                                   orderby it.serial
+                                   select it;
                 
                 listaSeriais.Clear();
                 foreach (var item in seriaisLocal)
@@ -85,8 +84,8 @@ namespace TesteDll.ProdutosSeriais
                 // loads fresh objects from the database.
                 foreach (var item in listaIncluidos)
                 {
-                    var temp = listaSeriais.FirstOrDefault(it => it.idProdutosSeriais == item.idProdutosSeriais);
-                    listaSeriais.Remove(temp);
+                    var incluido = listaSeriais.FirstOrDefault(it => it.idProdutosSeriais == item.idProdutosSeriais);
+                    listaSeriais.Remove(incluido);
                 }
 
                 AtualizarTela();
