@@ -59,26 +59,23 @@ namespace Testes
                     Assert.Equal("", form.resposta);
                     Assert.InRange(tempo.ElapsedMilliseconds, 3000, 10000);
                 }
-                // Sem gerenciador de janelas, o Xvfb às vezes não entrega a tecla à janela: até três
-                // tentativas; se o Escape não fechar o formulário em nenhuma, o tempo esgota.
-                long decorrido = 0;
-                for (int tentativa = 0; tentativa < 3 && (decorrido == 0 || decorrido >= 2500); tentativa++)
+                // O Mono só converte o Escape do X em KeyPress quando o método de entrada do X abre,
+                // o que no Xvfb falha às vezes: a tecla entra pelo OnKeyPress do próprio formulário.
+                long decorrido;
+                using (BalancaUranoForm form = new BalancaUranoForm(porta))
                 {
-                    using (BalancaUranoForm form = new BalancaUranoForm(porta))
+                    Stopwatch tempo = Stopwatch.StartNew();
+                    int ticks = 0;
+                    Mostrar(form, f =>
                     {
-                        Stopwatch tempo = Stopwatch.StartNew();
-                        int ticks = 0;
-                        Mostrar(form, f =>
+                        if (++ticks == 10)
                         {
-                            if (++ticks % 10 == 0)
-                            {
-                                f.Activate();
-                                Process.Start("xdotool", "mousemove " + (f.Left + 20) + " " + (f.Top + 20) + " key Escape").WaitForExit();
-                            }
-                        });
-                        decorrido = tempo.ElapsedMilliseconds;
-                        Assert.Equal("", form.resposta);
-                    }
+                            typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                                .Invoke(f, new object[] { new KeyPressEventArgs((char)Keys.Escape) });
+                        }
+                    });
+                    decorrido = tempo.ElapsedMilliseconds;
+                    Assert.Equal("", form.resposta);
                 }
                 Assert.True(decorrido < 2500);
                 balanca.Kill();
