@@ -136,7 +136,7 @@ namespace MonitorPrintMob
         {
             if (modelo == 0)
             {
-                PrintForm pf = new PrintForm(fonte, texto, true, true, caminhoImpressora);
+                new PrintForm(fonte, texto, true, true, caminhoImpressora);
                 return 10;
             }
             if (modelo == 1000)
@@ -150,7 +150,7 @@ namespace MonitorPrintMob
         {
             if (modelo == 0)
             {                
-                PrintForm pf = new PrintForm(fonte, texto, true, caminhoImpressora,qrCode);
+                new PrintForm(fonte, texto, true, caminhoImpressora,qrCode);
                 return 10;
             }
             if (modelo == 1000)
@@ -221,7 +221,7 @@ namespace MonitorPrintMob
                 this.txtInfo.Foreground = new SolidColorBrush(Colors.Gray);
                 this.txtInfo.Text = "Verificando...";
                 var dI = DateTime.Now;
-                var response = await client.GetAsync($"api/Dic/GetFormaPag?skip=0&take=3");
+                var response = await client.GetAsync("api/Dic/GetFormaPag?skip=0&take=3");
                 // Uma resposta de erro do servidor também é dificuldade
                 response.EnsureSuccessStatusCode();
                 var dF = DateTime.Now;
@@ -253,7 +253,7 @@ namespace MonitorPrintMob
             }
             FileSystemWatcher watcher = new FileSystemWatcher();
             watcher.Path = path;
-            watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.LastAccess | NotifyFilters.FileName;
+            watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite | NotifyFilters.LastAccess;
             if (Properties.Settings.Default.monitorarHTML)
             {
                 watcher.Filter = "*.html";                
@@ -310,10 +310,10 @@ namespace MonitorPrintMob
                 {
                     item.texto = "*** SEGUNDA VIA ***\n\n" + item.texto;
                     //Check for a new printer file
-                    var contentPath = Directory.GetCurrentDirectory();
-                    if (File.Exists(contentPath + "\\impSegundaVia.txt"))
+                    var diretorioAtual = Directory.GetCurrentDirectory();
+                    if (File.Exists(diretorioAtual + "\\impSegundaVia.txt"))
                     {
-                        var text = File.ReadAllText(contentPath + "\\impSegundaVia.txt");
+                        var text = File.ReadAllText(diretorioAtual + "\\impSegundaVia.txt");
                         item.impNaoFiscais.CaminhoImpressora = text;
                     }
                     if (item.cozinha)

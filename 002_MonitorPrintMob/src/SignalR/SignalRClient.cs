@@ -47,18 +47,18 @@ namespace MonitorPrintMob.SignalR
         void hubConnection_Received(string obj)
         {
             mainWindow.Dispatcher.Invoke(LogRecebida);
-            dynamic a = JsonConvert.DeserializeObject(obj);
-            JArray b = a["A"];
+            dynamic mensagem = JsonConvert.DeserializeObject(obj);
+            JArray argumentos = mensagem["A"];
 
-            Imprimir(b[0].ToString());
+            Imprimir(argumentos[0].ToString());
             // Segunda via como no monitor da pasta: o primeiro item diz se é da cozinha
             try
             {
-                foreach (var item in JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(b[0].ToString()))
+                foreach (var item in JsonConvert.DeserializeObject<List<ImprimirTextoDado>>(argumentos[0].ToString()))
                 {
                     if (item.cozinha ? Properties.Settings.Default.segundaViaCozinha : Properties.Settings.Default.segundaVia)
                     {
-                        ImprimirSegundaVia(b[0].ToString());
+                        ImprimirSegundaVia(argumentos[0].ToString());
                     }
                     break;
                 }
@@ -79,10 +79,10 @@ namespace MonitorPrintMob.SignalR
                 foreach (var item in lista.Skip(impressos))
                 {
                     item.texto = "*** SEGUNDA VIA ***\n\n" + item.texto;
-                    var actualdirectory = Directory.GetCurrentDirectory();
-                    if (File.Exists(actualdirectory + @"\impSegundaVia.txt"))
+                    var diretorioAtual = Directory.GetCurrentDirectory();
+                    if (File.Exists(diretorioAtual + @"\impSegundaVia.txt"))
                     {
-                        String textoCaminho = File.ReadAllText(actualdirectory + @"\impSegundaVia.txt");
+                        String textoCaminho = File.ReadAllText(diretorioAtual + @"\impSegundaVia.txt");
                         item.impNaoFiscais.CaminhoImpressora = textoCaminho;
                     }
 
